@@ -10,10 +10,8 @@ using FuseLib;
 using Nokia.CareSuite.ConnectionManager.Dialogs;
 using Nokia.CareSuite.ConnectionManager.Properties;
 using Nokia.CareSuite.ConnectionManager.Wizard;
-using Nokia.CareSuite.WinForms.Classes;
 using Nokia.CareSuite.WinForms.Controls;
 using Nokia.CareSuite.WinForms.Forms;
-using Nokia.CareSuite.WinForms.Interfaces;
 
 namespace Nokia.CareSuite.ConnectionManager.UserControls
 {
@@ -612,12 +610,12 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         if (args.ErrorCode != 0)
                         {
                             var formInfoConnectionAddingFailed = new UserInteractionDialog(
-                                UserInteractionDialog.DialogCode.OperationFailed,
-                                UserInteractionDialog.DialogType.Information,
+                                UserInteractionDialog.DialogCode.UserInteractionDialogCodeWarning,
+                                UserInteractionDialog.DialogType.DialogTypeWarning,
                                 ConnectionManagerResources.AddConnectionInfoDialog_Title,
                                 ConnectionManagerResources.AddConnectionInfoDialog_Message,
                                 null,
-                                UserInteractionDialog.ChoiceSet.OK);
+                                UserInteractionDialog.ChoiceSet.ChoiceSetOK);
 
                             formInfoConnectionAddingFailed.ShowDialog();
                         }
@@ -960,12 +958,12 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             lock (m_advancedConfigurationSyncObject)
             {
                 var formInfoConnectionModificationFailed = new UserInteractionDialog(
-                    UserInteractionDialog.DialogCode.OperationFailed,
-                    UserInteractionDialog.DialogType.Information,
+                    UserInteractionDialog.DialogCode.UserInteractionDialogCodeWarning,
+                    UserInteractionDialog.DialogType.DialogTypeWarning,
                     ConnectionManagerResources.ModifyConnectionInfoDialog_Title,
                     ConnectionManagerResources.ModifyConnectionInfoDialog_Message,
                     null,
-                    UserInteractionDialog.ChoiceSet.OK);
+                    UserInteractionDialog.ChoiceSet.ChoiceSetOK);
 
                 formInfoConnectionModificationFailed.ShowDialog();
             }
@@ -1419,14 +1417,14 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     Cursor = Cursors.WaitCursor;
 
                     var confirmationDialog = new UserInteractionDialog(
-                        UserInteractionDialog.DialogCode.OperationFailed,
-                        UserInteractionDialog.DialogType.YesNoQuestion,
+                        UserInteractionDialog.DialogCode.UserInteractionDialogCodeWarning,
+                        UserInteractionDialog.DialogType.DialogTypeQuestion,
                         ConnectionManagerResources.RemoveConnectionDialog_Title,
                         ConnectionManagerResources.RemoveConnectionDialog_Message,
                         null,
-                        UserInteractionDialog.ChoiceSet.YesNo);
+                        UserInteractionDialog.ChoiceSet.ChoiceSetYesNo);
 
-                    if (confirmationDialog.ShowDialog() == UserInteractionDialog.ChoiceCode.Yes)
+                    if (confirmationDialog.ShowDialog() == UserInteractionDialog.ChoiceCode.ChoiceCodeYes)
                     {
                         FuseController.RemoveConnection(row.Tag as Connection);
                     }
