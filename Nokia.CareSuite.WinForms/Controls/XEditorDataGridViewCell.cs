@@ -50,16 +50,23 @@ namespace Nokia.CareSuite.WinForms.Controls
         /// <inheritdoc/>
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
             ComboBox comboBox = DataGridView.EditingControl as ComboBox;
             string[] values = GetValueSet();
-            if (comboBox != null && values != null)
+            if (comboBox == null || values == null)
             {
-                comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-                comboBox.Items.Clear();
-                comboBox.Items.AddRange(values);
-                comboBox.SelectedItem = initialFormattedValue as string;
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+                return;
             }
+            if (comboBox.Parent == null)
+            {
+                // The base only places a new editing control in the grid; under Mono it would swap the drop-down
+                // for a text box, and there the grid has already placed it.
+                base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            }
+            comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboBox.Items.Clear();
+            comboBox.Items.AddRange(values);
+            comboBox.SelectedItem = initialFormattedValue as string;
         }
 
         /// <summary>

@@ -56,6 +56,7 @@ namespace Nokia.CareSuite.WinForms.Forms
 
             FlowLayoutPanel buttonPanel = new FlowLayoutPanel();
             buttonPanel.AutoSize = true;
+            buttonPanel.WrapContents = false;
             buttonPanel.Anchor = AnchorStyles.Right;
             foreach (DialogResult result in results)
             {
