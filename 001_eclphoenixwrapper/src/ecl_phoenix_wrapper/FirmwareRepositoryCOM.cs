@@ -97,7 +97,7 @@ namespace ecl_phoenix_wrapper
                 RepositoryFile.set_ChecksumType(e.RepositoryFile.ChecksumType);
                 RepositoryFile.set_DownloadUrl(e.RepositoryFile.DownloadUrl);
                 RepositoryFile.set_Name(e.RepositoryFile.Name);
-                RepositoryFile.set_Optional(e.RepositoryFile.Optional);
+                RepositoryFile.set_Optional((OptionalStatus)e.RepositoryFile.Optional);
                 RepositoryFile.set_RelativePath(e.RepositoryFile.RelativePath);
                 RepositoryFile.set_Size(e.RepositoryFile.Size);
                 FileDownloadStartedCOM(e.LocalFileName, RepositoryFile, e.SkipFile);
@@ -141,7 +141,7 @@ namespace ecl_phoenix_wrapper
                 RepositoryFile.set_ChecksumType(e.RepositoryFile.ChecksumType);
                 RepositoryFile.set_DownloadUrl(e.RepositoryFile.DownloadUrl);
                 RepositoryFile.set_Name(e.RepositoryFile.Name);
-                RepositoryFile.set_Optional(e.RepositoryFile.Optional);
+                RepositoryFile.set_Optional((OptionalStatus)e.RepositoryFile.Optional);
                 RepositoryFile.set_RelativePath(e.RepositoryFile.RelativePath);
                 RepositoryFile.set_Size(e.RepositoryFile.Size);
 
@@ -221,7 +221,7 @@ namespace ecl_phoenix_wrapper
             ServerConfiguration sconfig = accessProperties.ServerConfiguration;
 
             IServerConfigurationCOM config = new ServerConfigurationCOM();
-            config.set_AuthenticationMethod(sconfig.AuthenticationMethod);
+            config.set_AuthenticationMethod((AuthenticationMethod)sconfig.AuthenticationMethod);
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] AuthenticationMethod: " + sconfig.AuthenticationMethod.ToString());
             config.set_AuthenticationRequired(sconfig.AuthenticationRequired);
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] AuthenticationRequired: " + sconfig.AuthenticationRequired.ToString());
@@ -277,7 +277,7 @@ namespace ecl_phoenix_wrapper
             serverConfigurationCOM.get_AuthenticationMethod(out authenticationMethod);
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] AuthenticationMethod: " + authenticationMethod.ToString());
 
-            ServerConfiguration config = new ServerConfiguration(sName, sAuthenticationUrl, sRepositoryUrl, bAuthenticationRequired, authenticationMethod);
+            ServerConfiguration config = new ServerConfiguration(sName, sAuthenticationUrl, sRepositoryUrl, bAuthenticationRequired, (Nokia.Enterprise.Repository.AuthenticationMethod)authenticationMethod);
             ServerAccessProperties prop = new ServerAccessProperties(sUserName, sPassword, sApplicationName, sApplicationVersion, sApplicationVendor, config);
 
             //Set properties
@@ -286,7 +286,7 @@ namespace ecl_phoenix_wrapper
 
         public void CheckFirmwareVersion(string productCode, string currentVersion, out string foundVersion, out VersionComparisonResult versionComparisonResult)
         {
-            versionComparisonResult = this.FirmwareRepositoryObject.CheckFirmwareVersion(productCode, currentVersion, out foundVersion);
+            versionComparisonResult = (VersionComparisonResult)this.FirmwareRepositoryObject.CheckFirmwareVersion(productCode, currentVersion, out foundVersion);
         }
 
         public void DownloadAllTypePackages(string downloadDirectory)
@@ -403,7 +403,7 @@ namespace ecl_phoenix_wrapper
                     repositoryFileCOM.set_ChecksumType(repositoryFile.ChecksumType);
                     repositoryFileCOM.set_DownloadUrl(repositoryFile.DownloadUrl);
                     repositoryFileCOM.set_Name(repositoryFile.Name);
-                    repositoryFileCOM.set_Optional(repositoryFile.Optional);
+                    repositoryFileCOM.set_Optional((OptionalStatus)repositoryFile.Optional);
                     repositoryFileCOM.set_RelativePath(repositoryFile.RelativePath);
                     repositoryFileCOM.set_Size(repositoryFile.Size);
 
@@ -427,10 +427,9 @@ namespace ecl_phoenix_wrapper
         /// <param name="productType"></param>
         /// <param name="softwareVersion"></param>
         /// <param name="listOfProductCodes"></param>
-        /// <remarks>The function call is incorrect, the call is to GetListOfAllSoftwareVersions method of FirmwareRepositoryObject</remarks>
         public void GetListOfProductCodes(string productType, string softwareVersion, out string[] listOfProductCodes)
         {
-            listOfProductCodes = this.FirmwareRepositoryObject.GetListOfAllSoftwareVersions(productType);
+            listOfProductCodes = this.FirmwareRepositoryObject.GetListOfProductCodes(productType, softwareVersion);
         }
 
         public void GetListOfSoftwareVersions(string productCode, string productType, out string[] listOfSoftwareVersions)
@@ -486,8 +485,8 @@ namespace ecl_phoenix_wrapper
                 repositoryFileCOM.set_DownloadUrl(repositoryFile.DownloadUrl);
                 repositoryFileCOM.set_Name(repositoryFile.Name); // Name of file
 
-                repositoryFileCOM.set_Optional(repositoryFile.Optional);
-                if(repositoryFile.Optional ==  OptionalStatus.Yes)
+                repositoryFileCOM.set_Optional((OptionalStatus)repositoryFile.Optional);
+                if(repositoryFile.Optional ==  Nokia.Enterprise.Repository.OptionalStatus.Yes)
                 {
                     lmemorySizeOptional += repositoryFile.Size;
 
@@ -541,7 +540,7 @@ namespace ecl_phoenix_wrapper
                 repositoryFileCOM.set_ChecksumType(repositoryFile.ChecksumType);
                 repositoryFileCOM.set_DownloadUrl(repositoryFile.DownloadUrl);
                 repositoryFileCOM.set_Name(repositoryFile.Name);
-                repositoryFileCOM.set_Optional(repositoryFile.Optional);
+                repositoryFileCOM.set_Optional((OptionalStatus)repositoryFile.Optional);
                 repositoryFileCOM.set_RelativePath(repositoryFile.RelativePath);
                 repositoryFileCOM.set_Size(repositoryFile.Size);
 
