@@ -58,8 +58,8 @@ namespace Nokia.Enterprise.Repository.Firmware
     {
         #region Fields
 
-        public const string CatalogFileName = "catalog.txt";
-        public const string ReportFileName = "reports.txt";
+        private const string CatalogFileName = "catalog.txt";
+        private const string ReportFileName = "reports.txt";
         private const int BufferSize = 64 * 1024;
 
         private readonly Dictionary<IAsyncResult, CancellationTokenSource> m_Operations = new Dictionary<IAsyncResult, CancellationTokenSource>();
