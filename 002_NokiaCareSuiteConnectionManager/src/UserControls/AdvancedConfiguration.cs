@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using FuseLib;
 using Nokia.CareSuite.ConnectionManager.Dialogs;
-using Nokia.CareSuite.ConnectionManager.Properties;
 using Nokia.CareSuite.ConnectionManager.Wizard;
 using Nokia.CareSuite.WinForms.Controls;
 using Nokia.CareSuite.WinForms.Forms;
