@@ -79,6 +79,7 @@ namespace Nokia.CareSuite.ConnectionManager
                 Microsoft.Win32.SystemEvents.SessionEnded += OnSessionEnded;
                 System.Windows.Forms.Application.ApplicationExit += OnApplicationExit;
                 System.Windows.Forms.Application.SetUnhandledExceptionMode(System.Windows.Forms.UnhandledExceptionMode.CatchException);
+                System.Windows.Forms.Application.ThreadException += ExceptionService.ThreadExceptionHandler;
                 System.Windows.Forms.Application.EnableVisualStyles();
                 System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
