@@ -334,7 +334,7 @@ namespace Nokia.CareSuite.ConnectionManager
                             valueLimits.enumType = EnumType.String;
 
                             IDCMStringType stringType = (IDCMStringType)validateObject;
-                            valueLimits.strMaxLength = (uint)stringType.GetStringMaxLength();
+                            valueLimits.strMaxLength = (int)stringType.GetStringMaxLength();
 
                             limitStr = "String max length is " + Convert.ToString(valueLimits.strMaxLength);
                             break;

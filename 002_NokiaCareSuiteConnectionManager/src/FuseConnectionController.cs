@@ -141,7 +141,7 @@ namespace Nokia.CareSuite.ConnectionManager
                         Thread.Sleep(200);
                         connection.InternalConnection.IsProductConnected = false;
                         EnumDtlProductPresenceState productPresent = fuseController.FuseServices.ProductPresence.ReadProductPresence(connection.InternalConnection.DtlConnectionIdentifier);
-                        if (productPresent == EnumDtlProductPresenceState.Dtl_PRODUCT_PRESENCE_CONNECTED)
+                        if (productPresent == EnumDtlProductPresenceState.ProductPresenceStateProductAvailable)
                         {
                             connection.InternalConnection.IsProductConnected = true;
                             ProductIdentity productIdentity = fuseController.FuseServices.ProductIdentification.ReadProductIdentity(connection.DtlConnectionIdentifier, 0x0001);
