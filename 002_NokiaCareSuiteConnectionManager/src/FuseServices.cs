@@ -92,8 +92,8 @@ namespace Nokia.CareSuite.ConnectionManager
         }
 
         /// <summary>
-        /// Whether the next ConnectionModified event of Fuse updates the connection; cleared by
-        /// FuseController.ModifyConnection since ModifiableConnection.CommitChanges updates it itself.
+        /// Whether the next ConnectionModified event of Fuse replaces the connection's configuration;
+        /// cleared by FuseController.ModifyConnection since ModifiableConnection.CommitChanges updates it itself.
         /// </summary>
         public bool ModifyConnection { get; set; }
 
@@ -350,10 +350,10 @@ namespace Nokia.CareSuite.ConnectionManager
                 {
                     return;
                 }
+                connection.InternalConnection.FriendlyName = dtlConnectionIdentifier.FriendlyName;
+                connection.InternalConnection.IpInformation = dtlConnectionIdentifier.IpInformation;
                 if (ModifyConnection)
                 {
-                    connection.InternalConnection.FriendlyName = dtlConnectionIdentifier.FriendlyName;
-                    connection.InternalConnection.IpInformation = dtlConnectionIdentifier.IpInformation;
                     connection.InternalConnection.SetConfiguration(new ConnectionConfiguration(m_FuseServer.GetConnectionConfiguration(dtlConnectionIdentifier), m_MediaConfigurations));
                 }
                 ModifyConnection = true;
