@@ -248,7 +248,7 @@ namespace FuseLib
         public string GetName() { return Name; }
         public string GetFriendlyName() { return FriendlyName; }
         public string GetDescription() { return Description; }
-        public IDCMEnumInitParameters GetInitParametersEnum() { return new ParameterEnum(Parameters, false); }
+        public IDCMEnumInitParameters GetInitParametersEnum() { return new ParameterEnum(Parameters); }
 
         /// <summary>
         /// The media types the service knows.
@@ -298,21 +298,12 @@ namespace FuseLib
     internal class ParameterEnum : IDCMEnumInitParameters
     {
         private readonly DcmParameter[] m_Parameters;
-        private readonly bool m_ScanOnly;
         private int m_Index;
 
-        internal ParameterEnum(DcmParameter[] parameters, bool scanOnly)
-        {
-            m_Parameters = parameters;
-            m_ScanOnly = scanOnly;
-        }
+        internal ParameterEnum(DcmParameter[] parameters) { m_Parameters = parameters; }
 
         public void Next(uint celt, out DCMInitParameter parameter, ref uint pceltFetched)
         {
-            while (m_Index < m_Parameters.Length && m_ScanOnly && !m_Parameters[m_Index].Scan)
-            {
-                m_Index++;
-            }
             parameter = m_Index < m_Parameters.Length ? m_Parameters[m_Index++] : null;
             pceltFetched = parameter == null ? 0u : 1u;
         }

@@ -575,41 +575,36 @@ namespace FuseLib
 
             public IDCMEnumInitParameters GetScanInitParametersEnum()
             {
-                return new ParameterEnum(m_MediaType.Parameters, true);
+                return new ParameterEnum(m_MediaType.Parameters.Where(p => p.Scan).ToArray());
             }
 
             public void Scan(string scanConfiguration)
             {
                 Dictionary<string, string> scan = Parse(scanConfiguration ?? "");
-                int found = 0;
-                List<KeyValuePair<Device, Dictionary<string, string>>> devices = new List<KeyValuePair<Device, Dictionary<string, string>>>();
+                List<KeyValuePair<string, Dictionary<string, string>>> found = new List<KeyValuePair<string, Dictionary<string, string>>>();
                 lock (m_Server.m_Lock)
                 {
                     m_Server.Update(false);
                     foreach (Device device in m_Server.m_Devices)
                     {
                         DtlConnectionIdentifier named = m_Server.m_Connections.Find(c => c.FriendlyName == device.Place);
-                        string place = device.Place.StartsWith("BUS_NAME:") ? device.Place : named != null ? m_Server.m_Configurations[named.Guid] : "";
-                        devices.Add(new KeyValuePair<Device, Dictionary<string, string>>(device, Parse(place)));
+                        Dictionary<string, string> values = Parse(named != null ? m_Server.m_Configurations[named.Guid] : device.Place);
+                        string value;
+                        if (values.TryGetValue("BUS_NAME", out value) && value == m_MediaType.Name
+                            && !scan.Any(s => s.Key != "BUS_NAME" && values.TryGetValue(s.Key, out value) && value != s.Value))
+                        {
+                            found.Add(new KeyValuePair<string, Dictionary<string, string>>(device.SalesType, values));
+                        }
                     }
                 }
-                foreach (KeyValuePair<Device, Dictionary<string, string>> device in devices)
+                foreach (KeyValuePair<string, Dictionary<string, string>> device in found)
                 {
-                    Dictionary<string, string> values = device.Value;
-                    string value;
-                    if (!values.TryGetValue("BUS_NAME", out value) || value != m_MediaType.Name
-                        || scan.Any(s => s.Key != "BUS_NAME" && values.TryGetValue(s.Key, out value) && value != s.Value))
-                    {
-                        continue;
-                    }
-                    DcmParameter[] parameters = m_MediaType.Parameters.Where(p => values.ContainsKey(p.Name)).ToArray();
-                    string[] names = parameters.Select(p => p.Name).Concat(new[] { "PRODUCT_TYPE" }).ToArray();
-                    string[] friendlyNames = parameters.Select(p => p.FriendlyName).Concat(new[] { "Product type" }).ToArray();
-                    string[] parameterValues = parameters.Select(p => values[p.Name]).Concat(new[] { device.Key.SalesType }).ToArray();
-                    OnDeviceFound("", names, friendlyNames, parameterValues);
-                    found++;
+                    DcmParameter[] parameters = m_MediaType.Parameters.Where(p => device.Value.ContainsKey(p.Name)).ToArray();
+                    OnDeviceFound("", parameters.Select(p => p.Name).Concat(new[] { "PRODUCT_TYPE" }).ToArray(),
+                        parameters.Select(p => p.FriendlyName).Concat(new[] { "Product type" }).ToArray(),
+                        parameters.Select(p => device.Value[p.Name]).Concat(new[] { device.Key }).ToArray());
                 }
-                if (found == 0)
+                if (found.Count == 0)
                 {
                     OnDeviceFound("No device was found on " + m_MediaType.FriendlyName + ".", null, null, null);
                 }
