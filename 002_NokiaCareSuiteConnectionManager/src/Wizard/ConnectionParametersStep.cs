@@ -62,7 +62,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
 		/// <summary>
 		/// The exception service of the wizard.
 		/// </summary>
-		private WizardExceptionService m_WizardExceptionService = new WizardExceptionService();
+		private ConnectionManagerExceptionService m_WizardExceptionService = new ConnectionManagerExceptionService();
 		IDtlDeviceScan _dtlDeviceScan = null;
 		Dictionary<string, ConnectionConfiguration> userChangedConfigurations = new Dictionary<string, ConnectionConfiguration>();
 		Dictionary<string, string> userChangedConnectionNames = new Dictionary<string, string>();
