@@ -89,7 +89,6 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
         /// <param name="step">The step to add.</param>
         private void AddStep(WizardStep step)
         {
-            step.WizardController = m_WizardController;
             step.Visible = false;
             step.StepStateChanged += OnStepStateChanged;
             m_WizardController.Steps.Add(step);
@@ -185,7 +184,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
         /// </summary>
         private void OnWizardFinished(object sender, WizardFinishedEventArgs e)
         {
-            if (e.WizardState == WizardState.Failed)
+            if (e.State == WizardState.Failed)
             {
                 m_ExceptionService.ReportException(GetType().Assembly.FullName, e.Exception);
                 return;
