@@ -428,6 +428,7 @@ namespace Nokia.CareSuite.ConnectionManager
 
             if (!IsUSBConnection(connection))
             {
+                lock (syncRoot) fuseConnection.UpdateWith(connection);
                 OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                 return;
             }
