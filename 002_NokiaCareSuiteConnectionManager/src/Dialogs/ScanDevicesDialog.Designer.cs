@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using Nokia.CareSuite.WinForms.Controls;
 
@@ -31,26 +32,25 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
         /// </summary>
         private void InitializeComponent()
         {
-            this.lblScanParameters = new System.Windows.Forms.Label();
-            this.dgvScanParameters = new System.Windows.Forms.DataGridView();
-            this.NameColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.ValueColumn = new Nokia.CareSuite.WinForms.Controls.XEditorDataGridViewColumn();
-            this.btnScan = new System.Windows.Forms.Button();
-            this.lvDevices = new System.Windows.Forms.ListView();
-            this.colProductType = new System.Windows.Forms.ColumnHeader();
-            this.colParameters = new System.Windows.Forms.ColumnHeader();
-            this.lblStatus = new System.Windows.Forms.Label();
-            this.btnOK = new System.Windows.Forms.Button();
-            this.btnCancel = new System.Windows.Forms.Button();
+            this.lblScanParameters = new Label();
+            this.dgvScanParameters = new DataGridView();
+            this.NameColumn = new DataGridViewTextBoxColumn();
+            this.ValueColumn = new XEditorDataGridViewColumn();
+            this.btnScan = new Button();
+            this.lvDevices = new ListView();
+            this.colProductType = new ColumnHeader();
+            this.colParameters = new ColumnHeader();
+            this.lblStatus = new Label();
+            this.btnOK = new Button();
+            this.btnCancel = new Button();
             ((System.ComponentModel.ISupportInitialize)(this.dgvScanParameters)).BeginInit();
             this.SuspendLayout();
             // 
             // lblScanParameters
             // 
             this.lblScanParameters.AutoSize = true;
-            this.lblScanParameters.Location = new System.Drawing.Point(12, 12);
+            this.lblScanParameters.Location = new Point(12, 12);
             this.lblScanParameters.Name = "lblScanParameters";
-            this.lblScanParameters.TabIndex = 0;
             this.lblScanParameters.Text = "Scan parameters:";
             // 
             // dgvScanParameters
@@ -58,18 +58,17 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             this.dgvScanParameters.AllowUserToAddRows = false;
             this.dgvScanParameters.AllowUserToDeleteRows = false;
             this.dgvScanParameters.AllowUserToResizeRows = false;
-            this.dgvScanParameters.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
-            this.dgvScanParameters.BackgroundColor = System.Drawing.Color.White;
+            this.dgvScanParameters.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            this.dgvScanParameters.BackgroundColor = Color.White;
             this.dgvScanParameters.ColumnHeadersVisible = false;
-            this.dgvScanParameters.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.dgvScanParameters.Columns.AddRange(new DataGridViewColumn[] {
             this.NameColumn,
             this.ValueColumn});
-            this.dgvScanParameters.Location = new System.Drawing.Point(12, 32);
+            this.dgvScanParameters.Location = new Point(12, 32);
             this.dgvScanParameters.MultiSelect = false;
             this.dgvScanParameters.Name = "dgvScanParameters";
             this.dgvScanParameters.RowHeadersVisible = false;
-            this.dgvScanParameters.Size = new System.Drawing.Size(340, 70);
-            this.dgvScanParameters.TabIndex = 1;
+            this.dgvScanParameters.Size = new Size(340, 70);
             // 
             // NameColumn
             // 
@@ -84,26 +83,24 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             // 
             // btnScan
             // 
-            this.btnScan.Location = new System.Drawing.Point(362, 32);
+            this.btnScan.Location = new Point(362, 32);
             this.btnScan.Name = "btnScan";
-            this.btnScan.Size = new System.Drawing.Size(80, 28);
-            this.btnScan.TabIndex = 2;
+            this.btnScan.Size = new Size(80, 28);
             this.btnScan.Text = "&Scan";
             this.btnScan.Click += new System.EventHandler(this.btnScan_Click);
             // 
             // lvDevices
             // 
-            this.lvDevices.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.lvDevices.Columns.AddRange(new ColumnHeader[] {
             this.colProductType,
             this.colParameters});
             this.lvDevices.FullRowSelect = true;
             this.lvDevices.HideSelection = false;
-            this.lvDevices.Location = new System.Drawing.Point(12, 112);
+            this.lvDevices.Location = new Point(12, 112);
             this.lvDevices.MultiSelect = false;
             this.lvDevices.Name = "lvDevices";
-            this.lvDevices.Size = new System.Drawing.Size(430, 160);
-            this.lvDevices.TabIndex = 3;
-            this.lvDevices.View = System.Windows.Forms.View.Details;
+            this.lvDevices.Size = new Size(430, 160);
+            this.lvDevices.View = View.Details;
             this.lvDevices.SelectedIndexChanged += new System.EventHandler(this.lvDevices_SelectedIndexChanged);
             this.lvDevices.DoubleClick += new System.EventHandler(this.btnOK_Click);
             // 
@@ -119,35 +116,32 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             // 
             // lblStatus
             // 
-            this.lblStatus.Location = new System.Drawing.Point(12, 280);
+            this.lblStatus.Location = new Point(12, 280);
             this.lblStatus.Name = "lblStatus";
-            this.lblStatus.Size = new System.Drawing.Size(430, 20);
-            this.lblStatus.TabIndex = 4;
+            this.lblStatus.Size = new Size(430, 20);
             // 
             // btnOK
             // 
             this.btnOK.Enabled = false;
-            this.btnOK.Location = new System.Drawing.Point(276, 308);
+            this.btnOK.Location = new Point(276, 308);
             this.btnOK.Name = "btnOK";
-            this.btnOK.Size = new System.Drawing.Size(80, 28);
-            this.btnOK.TabIndex = 5;
+            this.btnOK.Size = new Size(80, 28);
             this.btnOK.Text = "OK";
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
             // 
-            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new System.Drawing.Point(362, 308);
+            this.btnCancel.DialogResult = DialogResult.Cancel;
+            this.btnCancel.Location = new Point(362, 308);
             this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(80, 28);
-            this.btnCancel.TabIndex = 6;
+            this.btnCancel.Size = new Size(80, 28);
             this.btnCancel.Text = "Cancel";
             // 
             // ScanDevicesDialog
             // 
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(454, 348);
+            this.ClientSize = new Size(454, 348);
             this.Controls.Add(this.lblScanParameters);
             this.Controls.Add(this.dgvScanParameters);
             this.Controls.Add(this.btnScan);
@@ -155,16 +149,16 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             this.Controls.Add(this.lblStatus);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCancel);
-            this.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ScanDevicesDialog";
             this.ShowInTaskbar = false;
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Scan Devices";
             this.Shown += new System.EventHandler(this.btnScan_Click);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ScanDevicesDialog_FormClosed);
+            this.FormClosed += new FormClosedEventHandler(this.ScanDevicesDialog_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.dgvScanParameters)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

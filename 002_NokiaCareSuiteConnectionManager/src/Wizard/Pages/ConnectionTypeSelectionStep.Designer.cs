@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
@@ -30,37 +31,34 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
         /// </summary>
         private void InitializeComponent()
         {
-            this.lblStepHeader = new System.Windows.Forms.Label();
-            this.lstConnectionTypes = new System.Windows.Forms.ListBox();
-            this.lblDescription = new System.Windows.Forms.Label();
+            this.lblStepHeader = new Label();
+            this.lstConnectionTypes = new ListBox();
+            this.lblDescription = new Label();
             this.SuspendLayout();
             // 
             // lblStepHeader
             // 
-            this.lblStepHeader.Font = new System.Drawing.Font("Microsoft Sans Serif", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.lblStepHeader.Location = new System.Drawing.Point(0, 0);
+            this.lblStepHeader.Font = new Font("Microsoft Sans Serif", 14F, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.lblStepHeader.Location = new Point(0, 0);
             this.lblStepHeader.Name = "lblStepHeader";
-            this.lblStepHeader.Size = new System.Drawing.Size(420, 22);
-            this.lblStepHeader.TabIndex = 0;
+            this.lblStepHeader.Size = new Size(420, 22);
             this.lblStepHeader.Text = "Select the type of the new connection:";
             // 
             // lstConnectionTypes
             // 
-            this.lstConnectionTypes.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.lstConnectionTypes.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
             this.lstConnectionTypes.IntegralHeight = false;
-            this.lstConnectionTypes.Location = new System.Drawing.Point(0, 30);
+            this.lstConnectionTypes.Location = new Point(0, 30);
             this.lstConnectionTypes.Name = "lstConnectionTypes";
-            this.lstConnectionTypes.Size = new System.Drawing.Size(420, 200);
-            this.lstConnectionTypes.TabIndex = 1;
+            this.lstConnectionTypes.Size = new Size(420, 200);
             this.lstConnectionTypes.SelectedIndexChanged += new System.EventHandler(this.OnSelectedConnectionTypeChanged);
             // 
             // lblDescription
             // 
-            this.lblDescription.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.lblDescription.Location = new System.Drawing.Point(0, 240);
+            this.lblDescription.Font = new Font("Arial", 11.25F, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.lblDescription.Location = new Point(0, 240);
             this.lblDescription.Name = "lblDescription";
-            this.lblDescription.Size = new System.Drawing.Size(420, 60);
-            this.lblDescription.TabIndex = 2;
+            this.lblDescription.Size = new Size(420, 60);
             // 
             // ConnectionTypeSelectionStep
             // 
@@ -69,7 +67,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
             this.Controls.Add(this.lblDescription);
             this.Name = "ConnectionTypeSelectionStep";
             this.NextStepId = "ConnectionParametersStep";
-            this.Size = new System.Drawing.Size(440, 400);
+            this.Size = new Size(440, 400);
             this.StepHeaderLabel = "Connection type";
             this.StepId = "ConnectionTypeSelectionStep";
             this.StepProgressLabel = "Connection type";

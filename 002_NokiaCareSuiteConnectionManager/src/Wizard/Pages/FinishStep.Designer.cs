@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
@@ -30,30 +31,28 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
         /// </summary>
         private void InitializeComponent()
         {
-            this.lblStepHeader = new System.Windows.Forms.Label();
-            this.txtSummary = new System.Windows.Forms.TextBox();
+            this.lblStepHeader = new Label();
+            this.txtSummary = new TextBox();
             this.SuspendLayout();
             // 
             // lblStepHeader
             // 
-            this.lblStepHeader.Font = new System.Drawing.Font("Microsoft Sans Serif", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.lblStepHeader.Location = new System.Drawing.Point(0, 0);
+            this.lblStepHeader.Font = new Font("Microsoft Sans Serif", 14F, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.lblStepHeader.Location = new Point(0, 0);
             this.lblStepHeader.Name = "lblStepHeader";
-            this.lblStepHeader.Size = new System.Drawing.Size(420, 22);
-            this.lblStepHeader.TabIndex = 0;
+            this.lblStepHeader.Size = new Size(420, 22);
             this.lblStepHeader.Text = "Click Finish to add this connection:";
             // 
             // txtSummary
             // 
-            this.txtSummary.BackColor = System.Drawing.Color.White;
-            this.txtSummary.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
-            this.txtSummary.Location = new System.Drawing.Point(0, 30);
+            this.txtSummary.BackColor = Color.White;
+            this.txtSummary.Font = new Font("Arial", 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.txtSummary.Location = new Point(0, 30);
             this.txtSummary.Multiline = true;
             this.txtSummary.Name = "txtSummary";
             this.txtSummary.ReadOnly = true;
-            this.txtSummary.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.txtSummary.Size = new System.Drawing.Size(420, 260);
-            this.txtSummary.TabIndex = 1;
+            this.txtSummary.ScrollBars = ScrollBars.Vertical;
+            this.txtSummary.Size = new Size(420, 260);
             // 
             // FinishStep
             // 
@@ -61,7 +60,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard.Pages
             this.Controls.Add(this.txtSummary);
             this.Name = "FinishStep";
             this.PreviousStepId = "ConnectionParametersStep";
-            this.Size = new System.Drawing.Size(440, 400);
+            this.Size = new Size(440, 400);
             this.StepHeaderLabel = "Finish";
             this.StepId = "FinishStep";
             this.StepProgressLabel = "Finish";
