@@ -62,7 +62,6 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
             // 
             // pnlStep
             // 
-            this.pnlStep.AutoScroll = true;
             this.pnlStep.Dock = DockStyle.Fill;
             this.pnlStep.Name = "pnlStep";
             this.pnlStep.Padding = new Padding(12, 0, 12, 0);

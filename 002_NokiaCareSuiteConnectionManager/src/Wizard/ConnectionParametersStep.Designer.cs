@@ -57,6 +57,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
 			// 
 			// tblRoot
 			// 
+			this.tblRoot.AutoSize = true;
 			this.tblRoot.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
 			this.tblRoot.ColumnCount = 2;
 			this.tblRoot.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
