@@ -85,6 +85,28 @@ namespace Nokia.CareSuite.Tests.ConnectionManagerDialogs
         }
 
         [Fact]
+        public void ScanPutsTheChosenDevicesValuesIntoTheConfiguration()
+        {
+            File.WriteAllText(Path.Combine(m_Folder, "devices.txt"),
+                "phone | BUS_NAME:FBUS PORT_NAME:COM3 BIT_RATE:115200 PARITY:EVEN | RM-123 | 356938035643809\n");
+            IDCMInfo fbus = m_FuseController.GetMediaConfigurations().Single(m => m.GetName() == "FBUS");
+            ConnectionConfiguration configuration = m_FuseController.GetDefaultConnectionConfiguration(fbus);
+            IDtlDeviceScan scan = Fuse.DeviceScan;
+            scan.Initialize(fbus);
+
+            using (ScanDevicesDialog dialog = new ScanDevicesDialog(configuration, m_FuseController, scan, fbus))
+            {
+                dialog.Show();
+                Click(dialog, "btnScan");
+                Find<ListView>(dialog, "lvDevices").Items.Cast<ListViewItem>().Single().Selected = true;
+                Click(dialog, "btnOK");
+
+                Assert.Equal("RM-123", dialog.DeviceType);
+            }
+            Assert.Equal("BUS_NAME:FBUS PORT_NAME:COM3 BIT_RATE:115200 PARITY:EVEN", configuration.CurrentConfiguration);
+        }
+
+        [Fact]
         public void SettingsDialogCommitsNameParametersAndPairingToFuse()
         {
             Connection connection = AddConnection("Serial", "BUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:115200 PARITY:NONE");
