@@ -83,15 +83,15 @@ namespace Nokia.CareSuite.ConnectionManager
                 System.Windows.Forms.Application.EnableVisualStyles();
                 System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
-                //--Splash--
-                m_Splash.SplashScreenImage = ConnectionManagerUI.DrawCopyrights(ConnectionManagerResources.SplashScreenBackgroundImage);
-                m_Splash.Show();
-                m_Splash.ApplicationLoadingStatusMessage(ConnectionManagerResources.InitializingMessage_InitializingUserInterface);
-
                 ApplicationInstanceChecker.ApplicationInstanceReservationToken appToken = ApplicationInstanceChecker.ReserveApplicationInstance(ApplicationID);
 
                 if (appToken != null)
                 {
+                    //--Splash--
+                    m_Splash.SplashScreenImage = ConnectionManagerUI.DrawCopyrights(ConnectionManagerResources.SplashScreenBackgroundImage);
+                    m_Splash.Show();
+                    m_Splash.ApplicationLoadingStatusMessage(ConnectionManagerResources.InitializingMessage_InitializingUserInterface);
+
                     EventWaitHandle myFuseUiStartingEvent = new EventWaitHandle(true, EventResetMode.ManualReset, fuseUiStartingEventName);
 
                     FuseController.ExceptionService = ExceptionService;

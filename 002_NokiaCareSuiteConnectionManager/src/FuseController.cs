@@ -50,7 +50,8 @@ namespace Nokia.CareSuite.ConnectionManager
             {
                 lock (m_Lock)
                 {
-                    System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
+                    // Mono's X11 driver handles other threads' windows (the splash screen's) in each message loop.
+                    System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = Type.GetType("Mono.Runtime") == null;
 
                     InitializeConnectionServices(fuseServerUrl);
                     this.fuseServerUrl = fuseServerUrl;

@@ -121,7 +121,7 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
         /// </summary>
         public void Close()
         {
-            if (m_bIsFormClosing == false)
+            if (m_bIsFormClosing == false && _runnerThread != null)
             {
                 m_event.WaitOne();
 
