@@ -438,7 +438,6 @@ namespace Nokia.CareSuite.ConnectionManager
                 fuseConnection.RemoveConnection(e.DtlConnectionIdentifier.Guid);
                 if (fuseConnection.FindConnection(c => c != null) == null)
                 {
-                    OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                     RemoveConnectionInternal(fuseConnection);
 
                     connectionIsRemoved = true;
@@ -447,6 +446,7 @@ namespace Nokia.CareSuite.ConnectionManager
 
             if (connectionIsRemoved)
             {
+                OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                 OnConnectionRemoved(fuseConnection, e.ErrorCode);
             }
             else
