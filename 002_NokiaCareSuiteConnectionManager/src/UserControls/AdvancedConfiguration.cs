@@ -1626,6 +1626,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     if (disposing)
                     {
                         UnsubscribeConnectionManagerControllerEvents();
+                        connectionsDataGrid.SelectionChanged -= connectionsDataGrid_SelectionChanged;
 
                         if (m_isSetToListeningState != null)
                         {

@@ -1467,6 +1467,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     if (disposing)
                     {
                         this.UnsubscribeConnectionManagerControllerEvents();
+                        this.connectionsDataGrid.SelectionChanged -= this.connectionsDataGrid_SelectionChanged;
                         if (m_isSetToListeningState != null)
                         {
                             this.m_isSetToListeningState.Set();
