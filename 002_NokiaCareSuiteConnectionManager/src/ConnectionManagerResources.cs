@@ -105,7 +105,7 @@ namespace Nokia.CareSuite.ConnectionManager
             get { return ResourceManager.GetString("AddConnectionWizard_ConnectionParametersStep_ShowAdvancedParametersCheckBox", Culture); }
         }
 
-        /// <summary>Looks up a localized string similar to Enter a name for the connection and set its parameters.</summary>
+        /// <summary>Looks up a localized string similar to Set the name and the parameters.</summary>
         internal static string AddConnectionWizard_ConnectionParametersStep_StepHeader
         {
             get { return ResourceManager.GetString("AddConnectionWizard_ConnectionParametersStep_StepHeader", Culture); }
@@ -117,7 +117,7 @@ namespace Nokia.CareSuite.ConnectionManager
             get { return ResourceManager.GetString("AddConnectionWizard_ConnectionParametersStep_StepHeaderLabel", Culture); }
         }
 
-        /// <summary>Looks up a localized string similar to Enter a name for the connection. This connection type has no parameters.</summary>
+        /// <summary>Looks up a localized string similar to Name the connection. It has no parameters.</summary>
         internal static string AddConnectionWizard_ConnectionParametersStep_StepHeader_2
         {
             get { return ResourceManager.GetString("AddConnectionWizard_ConnectionParametersStep_StepHeader_2", Culture); }
