@@ -72,6 +72,9 @@ namespace Nokia.CareSuite.ConnectionManager.Patterns
             }
         }
 
+        /// <summary>
+        /// Releases the view and the map of the shared memory.
+        /// </summary>
         public void Dispose()
         {
             m_View.Dispose();
