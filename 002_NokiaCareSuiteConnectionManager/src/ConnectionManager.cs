@@ -79,18 +79,19 @@ namespace Nokia.CareSuite.ConnectionManager
                 Microsoft.Win32.SystemEvents.SessionEnded += OnSessionEnded;
                 System.Windows.Forms.Application.ApplicationExit += OnApplicationExit;
                 System.Windows.Forms.Application.SetUnhandledExceptionMode(System.Windows.Forms.UnhandledExceptionMode.CatchException);
+                System.Windows.Forms.Application.ThreadException += ExceptionService.ThreadExceptionHandler;
                 System.Windows.Forms.Application.EnableVisualStyles();
                 System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-
-                //--Splash--
-                m_Splash.SplashScreenImage = ConnectionManagerUI.DrawCopyrights(ConnectionManagerResources.SplashScreenBackgroundImage);
-                m_Splash.Show();
-                m_Splash.ApplicationLoadingStatusMessage(ConnectionManagerResources.InitializingMessage_InitializingUserInterface);
 
                 ApplicationInstanceChecker.ApplicationInstanceReservationToken appToken = ApplicationInstanceChecker.ReserveApplicationInstance(ApplicationID);
 
                 if (appToken != null)
                 {
+                    //--Splash--
+                    m_Splash.SplashScreenImage = ConnectionManagerUI.DrawCopyrights(ConnectionManagerResources.SplashScreenBackgroundImage);
+                    m_Splash.Show();
+                    m_Splash.ApplicationLoadingStatusMessage(ConnectionManagerResources.InitializingMessage_InitializingUserInterface);
+
                     EventWaitHandle myFuseUiStartingEvent = new EventWaitHandle(true, EventResetMode.ManualReset, fuseUiStartingEventName);
 
                     FuseController.ExceptionService = ExceptionService;

@@ -141,7 +141,7 @@ namespace Nokia.CareSuite.ConnectionManager
                         Thread.Sleep(200);
                         connection.InternalConnection.IsProductConnected = false;
                         EnumDtlProductPresenceState productPresent = fuseController.FuseServices.ProductPresence.ReadProductPresence(connection.InternalConnection.DtlConnectionIdentifier);
-                        if (productPresent == EnumDtlProductPresenceState.Dtl_PRODUCT_PRESENCE_CONNECTED)
+                        if (productPresent == EnumDtlProductPresenceState.ProductPresenceStateProductAvailable)
                         {
                             connection.InternalConnection.IsProductConnected = true;
                             ProductIdentity productIdentity = fuseController.FuseServices.ProductIdentification.ReadProductIdentity(connection.DtlConnectionIdentifier, 0x0001);
@@ -428,6 +428,7 @@ namespace Nokia.CareSuite.ConnectionManager
 
             if (!IsUSBConnection(connection))
             {
+                lock (syncRoot) fuseConnection.UpdateWith(connection);
                 OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                 return;
             }
@@ -437,7 +438,6 @@ namespace Nokia.CareSuite.ConnectionManager
                 fuseConnection.RemoveConnection(e.DtlConnectionIdentifier.Guid);
                 if (fuseConnection.FindConnection(c => c != null) == null)
                 {
-                    OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                     RemoveConnectionInternal(fuseConnection);
 
                     connectionIsRemoved = true;
@@ -446,6 +446,7 @@ namespace Nokia.CareSuite.ConnectionManager
 
             if (connectionIsRemoved)
             {
+                OnDeviceDisconnected(fuseConnection, e.ErrorCode);
                 OnConnectionRemoved(fuseConnection, e.ErrorCode);
             }
             else
