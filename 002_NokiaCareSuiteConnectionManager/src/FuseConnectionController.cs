@@ -339,6 +339,13 @@ namespace Nokia.CareSuite.ConnectionManager
 
         void HandleDeviceConnected(object sender, ConnectionIdentifierEventArgs e)
         {
+            // The service adapter has no connection of its own: the views bring its paired connection's row up to date.
+            if (!fuseController.GetConnections().Any(c => c.Guid == e.DtlConnectionIdentifier.Guid))
+            {
+                OnDeviceConnected(null, e.ErrorCode);
+                return;
+            }
+
             var isNewConnection = false;
             var isNewPortConnection = false;
 
@@ -411,6 +418,13 @@ namespace Nokia.CareSuite.ConnectionManager
 
         void HandleDeviceDisconnected(object sender, ConnectionIdentifierEventArgs e)
         {
+            // The service adapter has no connection of its own: the views bring its paired connection's row up to date.
+            if (!fuseController.GetConnections().Any(c => c.Guid == e.DtlConnectionIdentifier.Guid))
+            {
+                OnDeviceDisconnected(null, e.ErrorCode);
+                return;
+            }
+
             var connectionIsRemoved = false;
 
             var connection = fuseController.GetConnection(e.DtlConnectionIdentifier);

@@ -383,20 +383,12 @@ namespace Nokia.CareSuite.ConnectionManager
         }
 
         /// <summary>
-        /// A product came or went. For the service adapter the connection it is paired with is reported.
+        /// A product came or went. The service adapter is its own device: it is reported under its own
+        /// connection, which the views take for its paired connection's row.
         /// </summary>
         private void OnFuseProductPresenceChanged(DtlConnectionIdentifier dtlConnectionIdentifier, EnumDtlProductPresenceState state)
         {
-            IDtlConnectionIdentifier reported = dtlConnectionIdentifier;
-            if (dtlConnectionIdentifier.Guid == m_FuseServer.GetServiceAdapterConnection().Guid)
-            {
-                reported = GetServiceAdapterPairedConnection();
-                if (reported == null)
-                {
-                    return;
-                }
-            }
-            else
+            if (dtlConnectionIdentifier.Guid != m_FuseServer.GetServiceAdapterConnection().Guid)
             {
                 lock (m_Lock)
                 {
@@ -410,7 +402,7 @@ namespace Nokia.CareSuite.ConnectionManager
             }
 
             Raise(state == EnumDtlProductPresenceState.ProductPresenceStateProductAvailable ? DeviceConnected : DeviceDisconnected,
-                new ConnectionIdentifierEventArgs(reported, 0));
+                new ConnectionIdentifierEventArgs(dtlConnectionIdentifier, 0));
         }
 
         private void OnFuseProductIdentified(DtlConnectionIdentifier dtlConnectionIdentifier, ProductIdentity productIdentity)

@@ -258,9 +258,11 @@ namespace FuseLib
             new DcmInfo("USB", "USB", "Phone on a USB cable.",
                 new DcmParameter("PORT_ID", "Port id", "USB port id of the phone", false, false, "", new StringType(255))),
             new DcmInfo("FBUS", "FBUS", "Phone on a serial FBUS cable.",
-                new DcmParameter("PORT_NAME", "Port", "Serial port", false, false, "COM1", new SetType("COM1", "COM2", "COM3", "COM4", "COM5", "COM6", "COM7", "COM8")),
+                new DcmParameter("PORT_NUM", "Port number", "Number of the serial port", false, false, "1", new LongType(1, 255)),
                 new DcmParameter("BIT_RATE", "Bit rate", "Bit rate of the port", false, true, "115200", new LongType(9600, 115200)),
                 new DcmParameter("PARITY", "Parity", "Parity of the port", true, false, "NONE", new SetType("NONE", "EVEN", "ODD"))),
+            new DcmInfo("DKU-5_FBUS", "DKU-5 FBUS", "Phone on a DKU-5 FBUS cable.",
+                new DcmParameter("PORT_NUM", "Port number", "Number of the serial port", false, false, "1", new LongType(1, 255))),
             new DcmInfo("TCPIP", "Network", "Phone reached over TCP/IP.",
                 new DcmParameter("NET_SERV_NAME", "Network address", "Host name or address", false, true, "localhost", new StringType(255)),
                 new DcmParameter("PORT_NUM", "Port number", "TCP port number", false, false, "15000", new LongType(1, 65535)))

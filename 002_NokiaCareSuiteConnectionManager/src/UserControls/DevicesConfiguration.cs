@@ -472,6 +472,12 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 {
                     if (this.IsHandleCreated)
                     {
+                        // A USB connection added with no device on it has no row until one comes: only the wait ends.
+                        if (connection == null)
+                        {
+                            this.Cursor = Cursors.Default;
+                            return;
+                        }
                         index = FindConnectionRowIndex(connection);
                         this.connectionsDataGrid.Rows[index].Tag = connection;
                         this.UpdateConnectionRow(this.connectionsDataGrid.Rows[index]);

@@ -11,6 +11,7 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
     using FuseLib;
     using Nokia.CareSuite.ConnectionManager;
     using Nokia.CareSuite.ConnectionManager.UserControls;
+    using Nokia.CareSuite.ConnectionManager.Wizard;
     using Xunit;
 
     /// <summary>
@@ -31,9 +32,9 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             Directory.CreateDirectory(m_Folder);
             File.WriteAllLines(Path.Combine(m_Folder, "connections.txt"), new[]
             {
-                "{A1}\tMy FBUS\tBUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:115200 PARITY:NONE",
+                "{A1}\tMy FBUS\tBUS_NAME:FBUS PORT_NUM:1 BIT_RATE:115200 PARITY:NONE",
                 "{A2}\tNet phone\tBUS_NAME:TCPIP NET_SERV_NAME:localhost PORT_NUM:15000",
-                "{A3}\tSpare\tBUS_NAME:FBUS PORT_NAME:COM2 BIT_RATE:9600 PARITY:NONE",
+                "{A3}\tSpare\tBUS_NAME:FBUS PORT_NUM:2 BIT_RATE:9600 PARITY:NONE",
                 "paired\t{A1}",
             });
         }
@@ -42,6 +43,13 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         {
             if (m_UI != null)
             {
+                // Fuse events on their way reach the views before they close: under Mono an Invoke into a
+                // closed view never returns, and at the end of the run such a thread hangs the test host.
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
                 AnswerDialogs(m_UI.Close);
             }
             m_FuseController.Dispose();
@@ -92,6 +100,54 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             WaitFor(() => Rows(grid).Contains("USB1|USB|RM-500") && Rows(grid)[0] == "My FBUS|FBUS|");
             SetDevices("");
             WaitFor(() => Rows(grid).Length == 3);
+        }
+
+        [Fact]
+        public void ServiceAdapterComingAndGoingKeepsThePairedPhonesRow()
+        {
+            File.AppendAllText(Path.Combine(m_Folder, "connections.txt"), "{U1}\tUSB1\t" + UsbPort + "5&1\npaired\t{U1}\n");
+            string phone = "phone | " + UsbPort + "5&1 | RM-500 | 2\n";
+            DataGridView grid = Grid(Start<DevicesConfiguration>(phone));
+            Func<string> serviceAdapter = () => grid.Rows.Cast<DataGridViewRow>().Single(r => "USB1".Equals(r.Cells[0].Value)).Cells[3].ToolTipText;
+
+            SetDevices(phone + "cu4\n");
+            WaitFor(() => serviceAdapter().Contains("and connected to the PC"));
+            SetDevices(phone);
+            WaitFor(() => serviceAdapter().Contains("but not connected to the PC"));
+            Assert.Contains("USB1|USB|RM-500", Rows(grid));
+        }
+
+        [Fact]
+        public void AddingAUsbConnectionWithNoPhoneLeavesTheDevicesViewReadyForTheNextAdd()
+        {
+            DevicesConfiguration view = Start<DevicesConfiguration>("");
+            int wizards = 0;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (AddConnectionWizard wizard in Application.OpenForms.OfType<AddConnectionWizard>().Where(f => f.Visible).ToArray())
+                    {
+                        wizards++;
+                        ((ListBox)wizard.Controls.Find("lstConnectionTypes", true).Single()).SelectedItem = "USB";
+                        Click(wizard, "btnNext");
+                        wizard.Controls.Find("txtConnectionName", true).Single().Text = "Bench " + wizards;
+                        Grid(wizard, "dgvParameters")[1, 0].Value = @"USB\VID_0421&PID_0500\7&" + wizards;
+                        Click(wizard, "btnNext");
+                        Click(wizard, "btnFinish");
+                    }
+                };
+                timer.Start();
+                Click(view, "buttonAdd");
+                WaitFor(() => view.Cursor == Cursors.Default);
+                Click(view, "buttonAdd");
+                WaitFor(() => view.Cursor == Cursors.Default);
+            }
+
+            Assert.Equal(2, wizards);
+            Assert.Equal(new[] { "Bench 1", "Bench 2" }, Fuse.GetConnections().Skip(3).Select(c => c.FriendlyName));
+            Assert.Empty(m_DialogTexts);
+            Assert.Equal(3, Grid(view).RowCount);
         }
 
         [Fact]
@@ -173,7 +229,7 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             Assert.True(advanced.Visible);
             Assert.False(devices.Visible);
 
-            Fuse.ModifyConnection(Fuse.GetConnections()[0], "Renamed", "BUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:115200 PARITY:NONE");
+            Fuse.ModifyConnection(Fuse.GetConnections()[0], "Renamed", "BUS_NAME:FBUS PORT_NUM:1 BIT_RATE:115200 PARITY:NONE");
             WaitFor(() => Rows(Grid(advanced))[0] == "Renamed|FBUS|");
             m_UI.SwitchView(ButtonStatus.ActiveConnections);
 
@@ -188,17 +244,17 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         {
             File.WriteAllLines(Path.Combine(m_Folder, "connections.txt"), new[]
             {
-                "{B1}\tSerial\tBUS_NAME:FBUS PORT_NAME:COM3 FOO:1 BIT_RATE:9600 PARITY:EVEN",
-                "{B2}\tUnknown\tBUS_NAME:NOPE PORT_NAME:COM1",
-                "{B3}\tNo bus\tPORT_NAME:COM1 BUS_NAME:FBUS",
+                "{B1}\tSerial\tBUS_NAME:FBUS PORT_NUM:3 FOO:1 BIT_RATE:9600 PARITY:EVEN",
+                "{B2}\tUnknown\tBUS_NAME:NOPE PORT_NUM:1",
+                "{B3}\tNo bus\tPORT_NUM:1 BUS_NAME:FBUS",
             });
             m_FuseController.InitializeFuseController(m_Folder);
 
             ConnectionConfiguration configuration = m_FuseController.GetConnections().Single().Configuration;
-            Assert.Equal("BUS_NAME:FBUS PORT_NAME:COM3 BIT_RATE:9600 PARITY:EVEN", configuration.CurrentConfiguration);
-            Assert.Equal(new[] { "PORT_NAME", "BIT_RATE", "PARITY" }, configuration.Parameters.Select(p => p.Name));
-            Assert.Equal(EnumType.Array, configuration.Parameters[0].Limits2.enumType);
-            Assert.Equal("COM1/COM2/COM3/COM4/COM5/COM6/COM7/COM8", configuration.Parameters[0].Limits);
+            Assert.Equal("BUS_NAME:FBUS PORT_NUM:3 BIT_RATE:9600 PARITY:EVEN", configuration.CurrentConfiguration);
+            Assert.Equal(new[] { "PORT_NUM", "BIT_RATE", "PARITY" }, configuration.Parameters.Select(p => p.Name));
+            Assert.Equal(EnumType.Array, configuration.Parameters[2].Limits2.enumType);
+            Assert.Equal("NONE/EVEN/ODD", configuration.Parameters[2].Limits);
             Assert.Equal("9600...115200", configuration.Parameters[1].Limits);
             Assert.All(m_FuseController.FuseServices.ExceptionsDuringStartup,
                 e => Assert.Equal("Configuration string format is invalid", e.InnerException.Message));
@@ -255,9 +311,9 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             return Process.Start(startInfo);
         }
 
-        private static DataGridView Grid(Control view)
+        private static DataGridView Grid(Control view, string name = "connectionsDataGrid")
         {
-            return (DataGridView)view.Controls.Find("connectionsDataGrid", true).Single();
+            return (DataGridView)view.Controls.Find(name, true).Single();
         }
 
         private static string[] Rows(DataGridView grid)

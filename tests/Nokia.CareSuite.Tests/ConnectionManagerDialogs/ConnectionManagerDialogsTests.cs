@@ -88,7 +88,7 @@ namespace Nokia.CareSuite.Tests.ConnectionManagerDialogs
         public void ScanPutsTheChosenDevicesValuesIntoTheConfiguration()
         {
             File.WriteAllText(Path.Combine(m_Folder, "devices.txt"),
-                "phone | BUS_NAME:FBUS PORT_NAME:COM3 BIT_RATE:115200 PARITY:EVEN | RM-123 | 356938035643809\n");
+                "phone | BUS_NAME:FBUS PORT_NUM:3 BIT_RATE:115200 PARITY:EVEN | RM-123 | 356938035643809\n");
             IDCMInfo fbus = m_FuseController.GetMediaConfigurations().Single(m => m.GetName() == "FBUS");
             ConnectionConfiguration configuration = m_FuseController.GetDefaultConnectionConfiguration(fbus);
             IDtlDeviceScan scan = Fuse.DeviceScan;
@@ -103,13 +103,13 @@ namespace Nokia.CareSuite.Tests.ConnectionManagerDialogs
 
                 Assert.Equal("RM-123", dialog.DeviceType);
             }
-            Assert.Equal("BUS_NAME:FBUS PORT_NAME:COM3 BIT_RATE:115200 PARITY:EVEN", configuration.CurrentConfiguration);
+            Assert.Equal("BUS_NAME:FBUS PORT_NUM:3 BIT_RATE:115200 PARITY:EVEN", configuration.CurrentConfiguration);
         }
 
         [Fact]
         public void SettingsDialogCommitsNameParametersAndPairingToFuse()
         {
-            Connection connection = AddConnection("Serial", "BUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:115200 PARITY:NONE");
+            Connection connection = AddConnection("Serial", "BUS_NAME:FBUS PORT_NUM:1 BIT_RATE:115200 PARITY:NONE");
 
             using (ConnectionSettingsDialog dialog = new ConnectionSettingsDialog(connection, m_FuseController))
             {
@@ -123,49 +123,63 @@ namespace Nokia.CareSuite.Tests.ConnectionManagerDialogs
             }
             DtlConnectionIdentifier modified = Assert.Single(Fuse.GetConnections());
             Assert.Equal("Serial 2", modified.FriendlyName);
-            Assert.Equal("BUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:9600 PARITY:NONE", Fuse.GetConnectionConfiguration(modified));
+            Assert.Equal("BUS_NAME:FBUS PORT_NUM:1 BIT_RATE:9600 PARITY:NONE", Fuse.GetConnectionConfiguration(modified));
             Assert.Equal(modified.Guid, Fuse.GetServiceAdapterPairedConnection().Guid);
         }
 
+        private const string Net = "BUS_NAME:TCPIP NET_SERV_NAME:remotehost PORT_NUM:15000";
+        private const string Serial = "BUS_NAME:FBUS PORT_NUM:1 BIT_RATE:115200 PARITY:NONE";
+
         [Theory]
-        [InlineData("Net", "local host", DialogResult.OK, "must not contain a space or a colon", false)]
-        [InlineData("Net", "localhost:1", DialogResult.OK, "must not contain a space or a colon", false)]
-        [InlineData("Net", "localhost", DialogResult.OK, "same address and port", false)]
-        [InlineData("Other", "otherhost", DialogResult.No, "named 'Other' already exists", false)]
-        [InlineData("Other", "otherhost", DialogResult.Yes, "named 'Other' already exists", true)]
-        public void ValidatorsRefuseOrWarnBeforeAnEditIsCommitted(string name, string address, DialogResult answer, string message, bool committed)
+        [InlineData(Net, "Net", "local host", DialogResult.OK, "must not contain a space or a colon", false)]
+        [InlineData(Net, "Net", "localhost:1", DialogResult.OK, "must not contain a space or a colon", false)]
+        [InlineData(Net, "Net", "localhost", DialogResult.OK, "same address and port", false)]
+        [InlineData(Net, "Other", "otherhost", DialogResult.No, "named 'Other' already exists", false)]
+        [InlineData(Net, "Other", "otherhost", DialogResult.Yes, "named 'Other' already exists", true)]
+        [InlineData(Serial, "Net", 3, DialogResult.OK, "same port already exists", false)]
+        [InlineData(Serial, "Net", 4, DialogResult.OK, null, true)]
+        public void ValidatorsRefuseOrWarnBeforeAnEditIsCommitted(string configuration, string name, object value, DialogResult answer, string message, bool committed)
         {
             AddConnection("Other", "BUS_NAME:TCPIP NET_SERV_NAME:localhost PORT_NUM:15000");
-            Connection connection = AddConnection("Net", "BUS_NAME:TCPIP NET_SERV_NAME:remotehost PORT_NUM:15000");
+            AddConnection("Cable", "BUS_NAME:DKU-5_FBUS PORT_NUM:3");
+            Connection connection = AddConnection("Net", configuration);
 
             using (ConnectionSettingsDialog dialog = new ConnectionSettingsDialog(connection, m_FuseController))
             {
                 dialog.Show();
                 Find<TextBox>(dialog, "txtConnectionName").Text = name;
-                Find<DataGridView>(dialog, "dgvParameters")[1, 0].Value = address;
+                Find<DataGridView>(dialog, "dgvParameters")[1, 0].Value = value;
                 AnswerDialogs(answer, () => Click(dialog, "btnOK"));
             }
 
-            Assert.Contains(message, Assert.Single(m_DialogTexts));
+            if (message == null)
+            {
+                Assert.Empty(m_DialogTexts);
+            }
+            else
+            {
+                Assert.Contains(message, Assert.Single(m_DialogTexts));
+            }
             DtlConnectionIdentifier edited = Fuse.GetConnections().Single(c => c.Guid == connection.Guid);
             Assert.Equal(committed ? name : "Net", edited.FriendlyName);
+            Assert.Equal(committed, Fuse.GetConnectionConfiguration(edited) != configuration);
         }
 
         [Fact]
         public void ParameterRowsKeepTheConstraintsOfTheParameters()
         {
-            Connection connection = AddConnection("Serial", "BUS_NAME:FBUS PORT_NAME:COM1 BIT_RATE:115200 PARITY:NONE");
+            Connection connection = AddConnection("Serial", "BUS_NAME:FBUS PORT_NUM:1 BIT_RATE:115200 PARITY:NONE");
 
             using (ConnectionSettingsDialog dialog = new ConnectionSettingsDialog(connection, m_FuseController))
             {
                 DataGridView grid = Find<DataGridView>(dialog, "dgvParameters");
-                XEditorDataGridViewCell port = (XEditorDataGridViewCell)grid[1, 0];
                 XEditorDataGridViewCell bitRate = (XEditorDataGridViewCell)grid[1, 1];
+                XEditorDataGridViewCell parity = (XEditorDataGridViewCell)grid[1, 2];
 
-                Assert.Equal("PORT_NAME", port.Tag);
-                Assert.Equal(typeof(DataGridViewComboBoxEditingControl), port.EditType);
-                Assert.Equal("COM1", Parse(port, "COM9"));
-                Assert.Equal("COM8", Parse(port, "COM8"));
+                Assert.Equal("PARITY", parity.Tag);
+                Assert.Equal(typeof(DataGridViewComboBoxEditingControl), parity.EditType);
+                Assert.Equal("NONE", Parse(parity, "MARK"));
+                Assert.Equal("ODD", Parse(parity, "ODD"));
                 Assert.Equal(115200, Parse(bitRate, "9599"));
                 Assert.Equal(115200, Parse(bitRate, "fast"));
                 Assert.Equal(9600, Parse(bitRate, "9600"));
