@@ -231,6 +231,7 @@ namespace ecl_phoenix_wrapper
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] Name: " + sconfig.Name);
             config.set_RepositoryUrl(sconfig.RepositoryUrl);
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] RepositoryUrl: " + sconfig.RepositoryUrl);
+            ServerConfigurationCOM.CopyNotificationUrlAndProperties(sconfig, ((ServerConfigurationCOM)config).Configuration);
 
             //Set server configuration
             properties.set_ServerConfiguration(config);
@@ -278,6 +279,11 @@ namespace ecl_phoenix_wrapper
             System.Diagnostics.Trace.WriteLine("[ecl_com_wrapper] AuthenticationMethod: " + authenticationMethod.ToString());
 
             ServerConfiguration config = new ServerConfiguration(sName, sAuthenticationUrl, sRepositoryUrl, bAuthenticationRequired, (Nokia.Enterprise.Repository.AuthenticationMethod)authenticationMethod);
+            ServerConfigurationCOM configurationCOM = serverConfigurationCOM as ServerConfigurationCOM;
+            if (configurationCOM != null)
+            {
+                ServerConfigurationCOM.CopyNotificationUrlAndProperties(configurationCOM.Configuration, config);
+            }
             ServerAccessProperties prop = new ServerAccessProperties(sUserName, sPassword, sApplicationName, sApplicationVersion, sApplicationVendor, config);
 
             //Set properties

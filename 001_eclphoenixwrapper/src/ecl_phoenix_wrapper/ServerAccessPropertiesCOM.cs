@@ -76,6 +76,7 @@ namespace ecl_phoenix_wrapper
             com.set_AuthenticationUrl(serverConfig.AuthenticationUrl);
             com.set_Name(serverConfig.Name);
             com.set_RepositoryUrl(serverConfig.RepositoryUrl);
+            ServerConfigurationCOM.CopyNotificationUrlAndProperties(serverConfig, ((ServerConfigurationCOM)com).Configuration);
 
             pServerConfigurationCOM = com;
         }
@@ -98,6 +99,11 @@ namespace ecl_phoenix_wrapper
             pServerConfigurationCOM.get_AuthenticationMethod(out authenticationMethod);
 
             ServerConfiguration serverConfig = new ServerConfiguration(name, authUrl, repoUrl, bAuthRequired, (Nokia.Enterprise.Repository.AuthenticationMethod)authenticationMethod);
+            ServerConfigurationCOM serverConfigurationCOM = pServerConfigurationCOM as ServerConfigurationCOM;
+            if (serverConfigurationCOM != null)
+            {
+                ServerConfigurationCOM.CopyNotificationUrlAndProperties(serverConfigurationCOM.Configuration, serverConfig);
+            }
 
             this.serverAccessProperties.ServerConfiguration = serverConfig;
         }

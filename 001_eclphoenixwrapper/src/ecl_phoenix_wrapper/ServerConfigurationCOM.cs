@@ -90,7 +90,7 @@ namespace ecl_phoenix_wrapper
 
             this.serverConfiguration.AuthenticationRequired = !string.IsNullOrEmpty(AuthenticationRequired) && "1" == AuthenticationRequired;
 
-            string AuthenticationMethod = GetTagValue(xmlServerConfigurationNode, "AuthenticationRequired");
+            string AuthenticationMethod = GetTagValue(xmlServerConfigurationNode, "AuthenticationMethod");
 
             switch (AuthenticationMethod)
             {
@@ -110,6 +110,29 @@ namespace ecl_phoenix_wrapper
                 {
                     this.serverConfiguration.Properties.Add(n.Name, n.InnerText);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets the configuration, which also holds the service break notification URL and the properties
+        /// that the COM interface doesn't carry.
+        /// </summary>
+        internal ServerConfiguration Configuration
+        {
+            get { return this.serverConfiguration; }
+        }
+
+        /// <summary>
+        /// Copies the service break notification URL and the properties from one configuration to another.
+        /// </summary>
+        /// <param name="source">configuration to copy from</param>
+        /// <param name="target">configuration to copy to</param>
+        internal static void CopyNotificationUrlAndProperties(ServerConfiguration source, ServerConfiguration target)
+        {
+            target.ServiceBreakNotificationUrl = source.ServiceBreakNotificationUrl;
+            foreach (System.Collections.Generic.KeyValuePair<string, string> property in source.Properties)
+            {
+                target.Properties[property.Key] = property.Value;
             }
         }
 

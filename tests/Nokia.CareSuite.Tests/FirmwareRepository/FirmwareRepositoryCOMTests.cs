@@ -4,6 +4,7 @@ namespace Nokia.CareSuite.Tests.FirmwareRepository
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Security.Cryptography;
     using System.Text;
     using ecl_com_wrapper;
@@ -80,9 +81,14 @@ namespace Nokia.CareSuite.Tests.FirmwareRepository
         {
             string xml = Path.Combine(m_folder, "server.xml");
             File.WriteAllText(xml, "<ServerConfiguration><Name>Test</Name><AuthenticationUrl>http://localhost/auth</AuthenticationUrl>"
-                + "<RepositoryUrl>http://localhost/fr</RepositoryUrl><AuthenticationRequired>1</AuthenticationRequired></ServerConfiguration>");
+                + "<RepositoryUrl>http://localhost/fr</RepositoryUrl><ServiceBreakNotificationUrl>http://localhost/break</ServiceBreakNotificationUrl>"
+                + "<AuthenticationRequired>1</AuthenticationRequired><AuthenticationMethod>0</AuthenticationMethod>"
+                + "<Properties><Region>Europe</Region></Properties></ServerConfiguration>");
             IServerConfigurationCOM configuration = new ServerConfigurationCOM();
             configuration.LoadConfigurationFromXmlFile(xml);
+            AuthenticationMethod loadedMethod;
+            configuration.get_AuthenticationMethod(out loadedMethod);
+            Assert.Equal(AuthenticationMethod.None, loadedMethod);
             configuration.set_AuthenticationMethod(AuthenticationMethod.Nol);
             IServerAccessPropertiesCOM properties = Properties(configuration);
             properties.set_UserName("user");
@@ -114,6 +120,17 @@ namespace Nokia.CareSuite.Tests.FirmwareRepository
             Assert.Equal(new[] { "Test", "http://localhost/auth", "http://localhost/fr" }, new[] { configName, authUrl, repoUrl });
             Assert.True(required);
             Assert.Equal(AuthenticationMethod.Nol, method);
+
+            // The notification URL and the properties, which the COM interface doesn't carry, reach the repository and come back.
+            FirmwareRepositoryCOM other = new FirmwareRepositoryCOM();
+            other.set_AccessProperties(back);
+            foreach (FirmwareRepositoryCOM com in new[] { m_com, other })
+            {
+                Nokia.Enterprise.Repository.ServerConfiguration repositoryConfiguration = ((Nokia.Enterprise.Repository.Firmware.FirmwareRepository)typeof(FirmwareRepositoryCOM)
+                    .GetField("FirmwareRepositoryObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(com)).AccessProperties.ServerConfiguration;
+                Assert.Equal("http://localhost/break", repositoryConfiguration.ServiceBreakNotificationUrl);
+                Assert.Equal("Europe", repositoryConfiguration.Properties["Region"]);
+            }
         }
 
         [Fact]
