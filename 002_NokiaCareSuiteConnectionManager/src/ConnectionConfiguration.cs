@@ -127,6 +127,9 @@ namespace Nokia.CareSuite.ConnectionManager
         {
             name = copyOf.name;
             friendlyName = copyOf.friendlyName;
+            description = copyOf.description;
+            mediaDependentInformation = copyOf.mediaDependentInformation;
+            defaultConfiguration = copyOf.defaultConfiguration;
             parameters = new List<DcmParameter>();
             foreach (DcmParameter p in copyOf.parameters)
             {
@@ -185,6 +188,8 @@ namespace Nokia.CareSuite.ConnectionManager
                 if (p.Name == parameterName)
                 {
                     p.CurrentValue = newValue;
+                    currentConfiguration = null;
+                    parameterConfiguration = null;
                     return;
                 }
             }
@@ -295,6 +300,7 @@ namespace Nokia.CareSuite.ConnectionManager
                     {
                         if (targetDcmParameter.Name != dcmInitParameter.GetName())
                         {
+                            ReleaseObject(dcmInitParameter);
                             continue; //the while loop to next dcminitparameter
                         }
                         newDcmParameter = targetDcmParameter;
@@ -353,7 +359,9 @@ namespace Nokia.CareSuite.ConnectionManager
                             for (UInt32 i = 0; i < bound + 1; i++) //fill the string values into value array
                             {
                                 Oleaut32Wrap.SafeArrayGetElement(safeArray, ref i, ref element);
-                                string tem = Marshal.PtrToStringAuto(element);
+                                string tem = (VARENUM)(v & 0xFFF) == VARENUM.VT_I4
+                                    ? Convert.ToString((int)element.ToInt64()) //integer elements are copied as values, not as string pointers
+                                    : Marshal.PtrToStringAuto(element);
 
                                 valueLimits.strValues.SetValue(tem, i);
                                 limitStr += tem;
@@ -386,6 +394,8 @@ namespace Nokia.CareSuite.ConnectionManager
         internal void AddParameter(DcmParameter parameter)
         {
             parameters.Add(parameter);
+            currentConfiguration = null;
+            parameterConfiguration = null;
         }
 
         internal int ReleaseObject(object obj)

@@ -71,6 +71,7 @@ namespace Nokia.CareSuite.ConnectionManager
 			{
 				ExceptionDialog exceptionDialog = new ExceptionDialog("Error", exceptionSource, exception);
 				exceptionDialog.ShowDialog();
+				exceptionDialog.Dispose();
 			}
 			catch (Exception)
 			{

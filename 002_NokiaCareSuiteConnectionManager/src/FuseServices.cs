@@ -261,6 +261,7 @@ namespace Nokia.CareSuite.ConnectionManager
             }
             catch (COMException ex)
             {
+                internalConnection.IsProductConnected = false;
                 Trace.WriteLine("Reading the product on " + internalConnection + " failed: " + ex.Message);
             }
         }

@@ -33,7 +33,9 @@ namespace Nokia.CareSuite.WinForms.Forms
             table.AutoSize = true;
             table.ColumnCount = 2;
             PictureBox iconBox = new PictureBox();
-            iconBox.Image = icon.ToBitmap();
+            Bitmap iconImage = icon.ToBitmap();
+            iconBox.Image = iconImage;
+            form.Disposed += delegate { iconImage.Dispose(); };
             iconBox.SizeMode = PictureBoxSizeMode.AutoSize;
             table.Controls.Add(iconBox, 0, 0);
 

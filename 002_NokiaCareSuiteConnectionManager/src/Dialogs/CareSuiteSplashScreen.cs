@@ -80,6 +80,7 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             {
                 m_eventAllowedToShowSplash.WaitOne();
 
+                m_bIsFormClosing = false;
                 m_event.Reset();
 
                 if (_runnerThread != null && _runnerThread.IsAlive == true)
@@ -198,7 +199,11 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             {
                 m_bIsFormClosing = true;
                 m_event.Set();
-                _splashForm.Invoke(new MethodInvoker(_splashForm.Close));
+                m_eventAllowedToShowSplash.Set();
+                if (_splashForm != null && _splashForm.IsHandleCreated)
+                {
+                    _splashForm.Invoke(new MethodInvoker(_splashForm.Close));
+                }
             }
         }
 

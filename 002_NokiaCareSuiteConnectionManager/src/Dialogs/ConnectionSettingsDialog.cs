@@ -62,7 +62,10 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
                 string connectionName = txtConnectionName.Text.Trim();
                 if (connectionName.Length == 0)
                 {
-                    new ErrorDialog(Text, ConnectionManagerResources.AddConnectionWizard_ConnectionParametersStep_ErrorMessage_MissingName).ShowDialog();
+                    using (ErrorDialog errorDialog = new ErrorDialog(Text, ConnectionManagerResources.AddConnectionWizard_ConnectionParametersStep_ErrorMessage_MissingName))
+                    {
+                        errorDialog.ShowDialog();
+                    }
                     return;
                 }
 

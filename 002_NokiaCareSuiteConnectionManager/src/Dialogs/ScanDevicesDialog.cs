@@ -163,6 +163,7 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
             item.Tag = device;
             m_FoundDevices.Add(device);
             lvDevices.Items.Add(item);
+            lblStatus.Text = m_FoundDevices.Count + " device(s) found.";
         }
 
         private void lvDevices_SelectedIndexChanged(object sender, EventArgs e)

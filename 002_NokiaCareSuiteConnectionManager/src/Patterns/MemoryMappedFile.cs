@@ -29,7 +29,13 @@ namespace Nokia.CareSuite.ConnectionManager.Patterns
         private MemoryMappedFile(string name, FileMode mode, FileAccessModifier access, long size)
         {
             MemoryMappedFileAccess mapAccess = access == FileAccessModifier.ReadWrite ? MemoryMappedFileAccess.ReadWrite : MemoryMappedFileAccess.Read;
-            m_Map = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateFromFile(GetPath(name), mode, null, size, mapAccess);
+            // The file is shared, so that other processes can map it while this one has it open.
+            FileStream file = new FileStream(GetPath(name), mode, access == FileAccessModifier.ReadWrite ? FileAccess.ReadWrite : FileAccess.Read, FileShare.ReadWrite);
+            if (file.Length < size)
+            {
+                file.SetLength(size);
+            }
+            m_Map = System.IO.MemoryMappedFiles.MemoryMappedFile.CreateFromFile(file, null, size, mapAccess, null, HandleInheritability.None, false);
             m_View = m_Map.CreateViewAccessor(0, 0, mapAccess);
         }
 

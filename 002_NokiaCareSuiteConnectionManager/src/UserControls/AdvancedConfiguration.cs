@@ -47,10 +47,15 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
         private readonly object m_advancedConfigurationSyncObject = new object();
 
+        // The icon of a connection with no product: one blank image that every such row shows.
+        private static readonly Bitmap s_deviceNotConnected = new Bitmap(1, 1);
+
         public AdvancedConfiguration()
         {
             try
             {
+                m_isInInitializationState = new ManualResetEvent(true);
+                m_isSetToListeningState = new ManualResetEvent(false);
                 this.InitializeComponent();
                 this.CreateHandle();
                 this.InitializeUI();
@@ -190,7 +195,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             }
                             else
                             {
-                                var deviceNotConnected = new Bitmap(1, 1);
+                                var deviceNotConnected = s_deviceNotConnected;
                                 connectionRow.Cells[3].Value = deviceNotConnected;
                                 connectionRow.Cells[3].ToolTipText = @"Product is not connected.";
                             }
@@ -1021,8 +1026,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 {
                     try
                     {
-                        var rowIndex = FindConnectionRowIndex(e.DtlConnectionIdentifier.Guid);
-                        Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[rowIndex])));
+                        Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[FindConnectionRowIndex(e.DtlConnectionIdentifier.Guid)])));
                     }
                     catch (Exception)
                     {
@@ -1035,8 +1039,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             var serviceAdapterConnection = FuseController.FuseServices.GetServiceAdapterPairedConnection();
                             if (serviceAdapterConnection != null)
                             {
-                                var rowPairedConnection = FindConnectionRowIndex(serviceAdapterConnection.Guid);
-                                Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[rowPairedConnection])));
+                                Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[FindConnectionRowIndex(serviceAdapterConnection.Guid)])));
                             }
                         }
                     }
@@ -1058,8 +1061,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 {
                     try
                     {
-                        var rowIndex = FindConnectionRowIndex(e.DtlConnectionIdentifier.Guid);
-                        Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[rowIndex])));
+                        Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[FindConnectionRowIndex(e.DtlConnectionIdentifier.Guid)])));
                     }
                     catch (Exception)
                     {
@@ -1070,8 +1072,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             var serviceAdapterConnection = FuseController.FuseServices.GetServiceAdapterPairedConnection();
                             if (serviceAdapterConnection != null)
                             {
-                                var rowPairedConnection = FindConnectionRowIndex(serviceAdapterConnection.Guid);
-                                Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[rowPairedConnection])));
+                                Invoke(new MethodInvoker(() => UpdateConnectionRow(connectionsDataGrid.Rows[FindConnectionRowIndex(serviceAdapterConnection.Guid)])));
                             }
                         }
                     }
@@ -1207,6 +1208,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             }
             catch (Exception exception)
             {
+                Cursor = Cursors.Default;
                 ReportException(new Exception("An error occurred while attempting to move up the selected Connection.", exception), true);
             }
         }
@@ -1268,6 +1270,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             }
             catch (Exception exception)
             {
+                Cursor = Cursors.Default;
                 ReportException(new Exception("An error occurred while attempting to move down the selected Connection.", exception), true);
             }
         }
@@ -1294,10 +1297,12 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         OnConnectionAddingCancelled;
 
                     addConnectionWizard.ShowDialog();
+                    addConnectionWizard.Dispose();
                 }
             }
             catch (Exception exception)
             {
+                Cursor = Cursors.Default;
                 ReportException(new Exception("An error occurred while attempting to add a new Connection.", exception), true);
             }
         }
@@ -1328,6 +1333,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             {
                                 Cursor = Cursors.Default;
                             }
+                            connectionSettingsDialog.Dispose();
 
                             // refresh list of connections
                             for (var i = 0; i < connectionsDataGrid.RowCount; i++)
@@ -1387,6 +1393,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 // product connected can not be detected and the identification simply fails. 
                 // Design decision has been made that we are just going to simply ignore the error and
                 // report that not product is connected
+                connectionToEdit.InternalConnection.IsProductConnected = false;
                 connectionToEdit.InternalConnection.ProductIdentity = "";
             }
         }
@@ -1584,14 +1591,17 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
                 if (!isParameterValidationSucceeded)
                 {
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
                     return;
                 }
 
                 // connection has already been validated, no need to validate it again.
                 modifiableConnection.CommitChanges(fuseController);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
+                ReportException(new Exception("An error occurred while attempting to rename the selected Connection.", exception), true);
             }
         }
 

@@ -96,6 +96,9 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
         private object m_DevicesConfigurationSyncObject = new object();
 
+        // The icon of a connection with no product: one blank image that every such row shows.
+        private static readonly Bitmap s_DeviceNotConnectedIcon = new Bitmap(1, 1);
+
         #endregion
 
         #region Designer Variables
@@ -235,7 +238,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         }
                         else
                         {
-                            icon = new Bitmap(1, 1);
+                            icon = s_DeviceNotConnectedIcon;
                             connectionRow.Cells[CELL_INUSE].Value = icon;
                             connectionRow.Cells[CELL_INUSE].ToolTipText = "Product is not connected.";
                         }
@@ -930,8 +933,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     // In case the event arguments refer to a found connection:                        
                     try
                     {
-                        int rowIndex = this.FindConnectionRowIndex(e.FuseConnection);
-                        this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[rowIndex]); });
+                        this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[this.FindConnectionRowIndex(e.FuseConnection)]); });
                     }
                     // Device is connected that's not added to UI
                     catch (Exception)
@@ -942,9 +944,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             FuseConnection pairedConnection = fuseController.GetServiceAdapterPairedConnection();
                             if (pairedConnection != null)
                             {
-                                int pairedConnectionIndex = this.FindConnectionRowIndex(pairedConnection);
-
-                                this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[pairedConnectionIndex]); });
+                                this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[this.FindConnectionRowIndex(pairedConnection)]); });
                             }
                         }
                     }
@@ -973,8 +973,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     // In case the event arguments refer to a found connection:                        
                     try
                     {
-                        int rowIndex = this.FindConnectionRowIndex(e.FuseConnection);
-                        this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[rowIndex]); });
+                        this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[this.FindConnectionRowIndex(e.FuseConnection)]); });
                     }
                         // Device is disconnecting that's not added to UI
                     catch (Exception)
@@ -985,9 +984,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             FuseConnection pairedConnection = fuseController.GetServiceAdapterPairedConnection();
                             if (pairedConnection != null)
                             {
-                                int pairedConnectionIndex = this.FindConnectionRowIndex(pairedConnection);
-
-                                this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[pairedConnectionIndex]); });
+                                this.Invoke((MethodInvoker)delegate { this.UpdateConnectionRow(this.connectionsDataGrid.Rows[this.FindConnectionRowIndex(pairedConnection)]); });
                             }
                         }
                     }
@@ -1175,6 +1172,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                             {
                                 this.Cursor = Cursors.Default;
                             }
+                            settingsDialog.Dispose();
                             // Update the rows once the dialog closes to reflect any change
                             for (int i = 0; i < this.connectionsDataGrid.RowCount; i++)
                             {
@@ -1417,12 +1415,15 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 modifiable.FriendlyName = cellValue;
                 if (!ValidateConnectionParameters(modifiable))
                 {
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                     return;
                 }
                 modifiable.CommitChanges(this.fuseController.GetBaseController());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
+                ReportException(new Exception("An error occurred while attempting to rename the selected Connection.", ex), true); //$NON-NLS-1$
             }
         }
 

@@ -134,7 +134,12 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
             int current = m_WizardController.GetStepIndex(step);
             for (int i = 0; i < flpProgress.Controls.Count; i++)
             {
+                Font replacedFont = flpProgress.Controls[i].Font;
                 flpProgress.Controls[i].Font = new Font(flpProgress.Font, i == current ? FontStyle.Bold : FontStyle.Regular);
+                if (replacedFont != flpProgress.Font)
+                {
+                    replacedFont.Dispose();
+                }
             }
         }
 

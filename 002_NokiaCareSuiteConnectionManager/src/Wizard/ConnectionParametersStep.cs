@@ -303,7 +303,7 @@ namespace Nokia.CareSuite.ConnectionManager.Wizard
 		{
 			for (int index = 0; index < this.dgvParameters.Rows.Count; index++)
 			{
-				string parameterName = connectionConfiguration.Parameters[index].Name;
+				string parameterName = (string)this.dgvParameters[1, index].Tag;
 
 				if (!string.IsNullOrEmpty(parameterName))
 				{

@@ -43,13 +43,7 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         {
             if (m_UI != null)
             {
-                // Fuse events on their way reach the views before they close: under Mono an Invoke into a
-                // closed view never returns, and at the end of the run such a thread hangs the test host.
-                for (int i = 0; i < 10; i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(20);
-                }
+                PumpPendingInvokes();
                 AnswerDialogs(m_UI.Close);
             }
             m_FuseController.Dispose();
@@ -84,6 +78,25 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             finally
             {
                 first.Kill();
+            }
+        }
+
+        [Fact]
+        public void AdvancedViewMadeWithItsDefaultConstructorListsTheConnectionsOfTheControllerGivenLater()
+        {
+            m_FuseController.InitializeFuseController(m_Folder);
+            using (Form form = new Form())
+            {
+                AdvancedConfiguration view = new AdvancedConfiguration();
+                form.Controls.Add(view);
+                form.Show();
+                view.FuseController = m_FuseController;
+
+                view.Activate();
+
+                WaitFor(() => Rows(Grid(view)).Length == 3);
+                Assert.Equal("3 connections", view.Controls.Find("lblAdvancedConfigurationStatusBar", true).Single().Text);
+                PumpPendingInvokes();
             }
         }
 
@@ -170,12 +183,21 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         public void RenamingInTheGridReachesFuse()
         {
             DataGridView grid = Grid(Start<DevicesConfiguration>(""));
+            Action<string> rename = name =>
+            {
+                grid.CurrentCell = grid[0, 2];
+                grid.BeginEdit(false);
+                grid.EditingControl.Text = name;
+                grid.EndEdit();
+            };
 
-            grid.CurrentCell = grid[0, 2];
-            grid.BeginEdit(false);
-            grid.EditingControl.Text = "Bench";
-            grid.EndEdit();
+            // A name in use is refused when the user says No to the warning: the old name comes back.
+            AnswerDialogs(() => rename("Net phone"), DialogResult.No);
+            Assert.Contains("Net phone", m_DialogTexts.Single());
+            Assert.Equal("Spare|FBUS|", Rows(grid)[2]);
+            Assert.Equal("Spare", Fuse.GetConnections()[2].FriendlyName);
 
+            rename("Bench");
             Assert.Equal("Bench", Fuse.GetConnections()[2].FriendlyName);
             WaitFor(() => Rows(grid)[2] == "Bench|FBUS|");
         }
@@ -256,6 +278,8 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
             Assert.Equal(EnumType.Array, configuration.Parameters[2].Limits2.enumType);
             Assert.Equal("NONE/EVEN/ODD", configuration.Parameters[2].Limits);
             Assert.Equal("9600...115200", configuration.Parameters[1].Limits);
+            configuration.SetParameterValue("PORT_NUM", "4");
+            Assert.Equal("BUS_NAME:FBUS PORT_NUM:4 BIT_RATE:9600 PARITY:EVEN", configuration.CurrentConfiguration);
             Assert.All(m_FuseController.FuseServices.ExceptionsDuringStartup,
                 e => Assert.Equal("Configuration string format is invalid", e.InnerException.Message));
             Assert.Equal(2, m_FuseController.FuseServices.ExceptionsDuringStartup.Count);
@@ -292,6 +316,19 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         private IEnumerable<T> Views<T>() where T : Control
         {
             return m_UI.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<T>());
+        }
+
+        /// <summary>
+        /// Lets the Fuse events and the views' subscriptions on their way reach the views before they close: under Mono
+        /// an Invoke into a closed view never returns, and at the end of the run such a thread hangs the test host.
+        /// </summary>
+        private static void PumpPendingInvokes()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
         }
 
         private void SetDevices(string devices)
@@ -347,9 +384,9 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
         }
 
         /// <summary>
-        /// Runs an action during which the modal dialogs opened are answered Yes (or closed) and their texts kept.
+        /// Runs an action during which the modal dialogs opened are answered Yes, or the answer given, and their texts kept.
         /// </summary>
-        private void AnswerDialogs(Action action)
+        private void AnswerDialogs(Action action, DialogResult answer = DialogResult.Yes)
         {
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
@@ -358,7 +395,7 @@ namespace Nokia.CareSuite.Tests.ConnectionManager
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
                     {
                         m_DialogTexts.Add(AllText(form));
-                        form.DialogResult = DialogResult.Yes;
+                        form.DialogResult = answer;
                     }
                 };
                 timer.Start();
