@@ -3,6 +3,7 @@ using System;
 namespace ecl_phoenix_wrapper
 {
     using System;
+    using System.Collections.Generic;
     using System.Runtime.InteropServices;
     using Nokia.Enterprise.Repository;
     using System.Diagnostics;
@@ -130,7 +131,7 @@ namespace ecl_phoenix_wrapper
         internal static void CopyNotificationUrlAndProperties(ServerConfiguration source, ServerConfiguration target)
         {
             target.ServiceBreakNotificationUrl = source.ServiceBreakNotificationUrl;
-            foreach (System.Collections.Generic.KeyValuePair<string, string> property in source.Properties)
+            foreach (KeyValuePair<string, string> property in source.Properties)
             {
                 target.Properties[property.Key] = property.Value;
             }
