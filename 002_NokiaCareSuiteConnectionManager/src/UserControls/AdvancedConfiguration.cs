@@ -185,22 +185,21 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         var connectionConfiguration = connection.Configuration;
                         if (connectionConfiguration != null)
                         {
-                            connectionRow.Cells[0].Value = connection.FriendlyName;
-                            connectionRow.Cells[1].Value = connectionConfiguration.FriendlyName;
+                            connectionRow.Cells[CELL_NAME].Value = connection.FriendlyName;
+                            connectionRow.Cells[CELL_TYPE].Value = connectionConfiguration.FriendlyName;
 
                             if (connection.IsProductConnected)
                             {
-                                connectionRow.Cells[3].Value = ConnectionManagerResources.DeviceConnectedIcon;
-                                connectionRow.Cells[3].ToolTipText = @"Product is connected.";
+                                connectionRow.Cells[CELL_INUSE].Value = ConnectionManagerResources.DeviceConnectedIcon;
+                                connectionRow.Cells[CELL_INUSE].ToolTipText = @"Product is connected.";
                             }
                             else
                             {
-                                var deviceNotConnected = s_deviceNotConnected;
-                                connectionRow.Cells[3].Value = deviceNotConnected;
-                                connectionRow.Cells[3].ToolTipText = @"Product is not connected.";
+                                connectionRow.Cells[CELL_INUSE].Value = s_deviceNotConnected;
+                                connectionRow.Cells[CELL_INUSE].ToolTipText = @"Product is not connected.";
                             }
 
-                            connectionRow.Cells[2].Value = connection.ProductIdentity;
+                            connectionRow.Cells[CELL_TYPE_DESIGNATOR].Value = connection.ProductIdentity;
                         }
                     }
                 }
@@ -233,11 +232,11 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         {
                             if (connection.ProductIdentity != null && connection.ProductIdentity.Length != 0)
                             {
-                                connectionRow.Cells[2].Value = connection.ProductIdentity;
+                                connectionRow.Cells[CELL_TYPE_DESIGNATOR].Value = connection.ProductIdentity;
                             }
                             else
                             {
-                                connectionRow.Cells[2].Value = "";
+                                connectionRow.Cells[CELL_TYPE_DESIGNATOR].Value = "";
                             }
                         }
                     }
@@ -260,7 +259,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         if (dtlConnectionIdentifier != null)
                         {
                             var index = FindConnectionRowIndex(dtlConnectionIdentifier.Guid);
-                            connectionsDataGrid.Rows[index].Cells[2].Value = deviceName;
+                            connectionsDataGrid.Rows[index].Cells[CELL_TYPE_DESIGNATOR].Value = deviceName;
                         }
                     }
                 }
@@ -726,23 +725,23 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     if (fuseController.FuseServices.IsCu4Connected())
                     {
                         var resultImage = AddBitmapToBitmap(
-                            (Bitmap)connectionRow.Cells[3].Value,
+                            (Bitmap)connectionRow.Cells[CELL_INUSE].Value,
                             ConnectionManagerResources.ServiceAdapterConnected);
 
-                        connectionRow.Cells[3].Value = resultImage;
+                        connectionRow.Cells[CELL_INUSE].Value = resultImage;
 
-                        connectionRow.Cells[3].ToolTipText +=
+                        connectionRow.Cells[CELL_INUSE].ToolTipText +=
                             @" Service adapter is binded to this connection and connected to the PC.";
                     }
                     else
                     {
                         var resultImage = AddBitmapToBitmap(
-                            (Bitmap)connectionRow.Cells[3].Value,
+                            (Bitmap)connectionRow.Cells[CELL_INUSE].Value,
                             ConnectionManagerResources.ServiceAdapterNotConnected);
 
-                        connectionRow.Cells[3].Value = resultImage;
+                        connectionRow.Cells[CELL_INUSE].Value = resultImage;
 
-                        connectionRow.Cells[3].ToolTipText +=
+                        connectionRow.Cells[CELL_INUSE].ToolTipText +=
                             @" Service adapter is binded to this connection but not connected to the PC.";
                     }
                 }
@@ -1438,13 +1437,13 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             }
             catch (COMException comException)
             {
-                if (comException.ErrorCode == unchecked((int)0x8400F014)) // CM_E_RESERVED_CONN
+                if (comException.ErrorCode == (int)CableMediaProvider.ConnectionManager.ConnectionManagerReturnValues.ErrorConnectionReserved)
                 {
                     ReportException(
                         new Exception("Connection is currently reserved by an application and can not be removed.",
                             comException), true);
                 }
-                else if (comException.ErrorCode == unchecked((int)0x8400F015)) // CM_E_EXCLUSIVE_LOCK
+                else if (comException.ErrorCode == (int)CableMediaProvider.ConnectionManager.ConnectionManagerReturnValues.ErrorConnectionInUse)
                 {
                     ReportException(
                         new Exception("Connection is currently used by an application and can not be removed.",
@@ -1567,17 +1566,17 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             {
                 tblAllButtonsContainer.Enabled = true;
 
-                if (connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value == null)
+                if (connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value == null)
                 {
-                    connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                     return;
                 }
 
                 // check to see if the user has inputted a correct name 
-                var newFriendlyName = connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value.ToString().Trim();
+                var newFriendlyName = connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value.ToString().Trim();
                 if (newFriendlyName.Length == 0)
                 {
-                    connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                     return;
                 }
 
@@ -1591,7 +1590,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
                 if (!isParameterValidationSucceeded)
                 {
-                    connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                     return;
                 }
 
@@ -1600,7 +1599,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
             }
             catch (Exception exception)
             {
-                connectionsDataGrid.Rows[e.RowIndex].Cells[0].Value = _currentCellValue;
+                connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                 ReportException(new Exception("An error occurred while attempting to rename the selected Connection.", exception), true);
             }
         }
@@ -1611,7 +1610,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
             if (connectionsDataGrid.SelectedRows != null && connectionsDataGrid.SelectedRows.Count > 0)
             {
-                _currentCellValue = connectionsDataGrid.SelectedRows[0].Cells[0].Value.ToString();
+                _currentCellValue = connectionsDataGrid.SelectedRows[0].Cells[CELL_NAME].Value.ToString();
             }
         }
 
