@@ -217,7 +217,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         private void SetConnectionInformationToUI(DataGridViewRow connectionRow)
         {
             FuseConnection connection;
-            Bitmap icon;
 
             try
             {
@@ -238,8 +237,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                         }
                         else
                         {
-                            icon = s_DeviceNotConnectedIcon;
-                            connectionRow.Cells[CELL_INUSE].Value = icon;
+                            connectionRow.Cells[CELL_INUSE].Value = s_DeviceNotConnectedIcon;
                             connectionRow.Cells[CELL_INUSE].ToolTipText = "Product is not connected.";
                         }
                         connectionRow.Cells[CELL_TYPE_DESIGNATOR].Value = connection.ProductIdentity;
@@ -782,16 +780,10 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <param name="result"></param>
         private void SubscriptionCompletedCallback(IAsyncResult result)
         {
-            MethodInvoker invokeDelegate = null;
-
             Trace.WriteLine("SubscriptionCompletedCallback in DevicesConfiguration:" + Thread.CurrentThread.ManagedThreadId + ".");
             if (this.IsHandleCreated)
             {
-                if (invokeDelegate == null)
-                {
-                    invokeDelegate = delegate { this.EnableDisableMainControl(true); };
-                }
-                this.Invoke(invokeDelegate);
+                this.Invoke((MethodInvoker)delegate { this.EnableDisableMainControl(true); });
             }
 
             m_isSetToListeningState.Set();
@@ -806,7 +798,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <param name="args"></param>
         private void OnConnectionModified(object sender, FuseConnectionEventArgs args)
         {
-           MethodInvoker display = null;
             try
             {
                 // First, wait for the view to finish its initialization
@@ -823,12 +814,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                     // Show a warning if the modification did not succeed.
                     if (CableMediaProvider.ConnectionManager.ConnectionManagerReturnValues.Success != args.ErrorCode)
                     {
-                       
-                        if (display == null)
-                        {
-                            display = this.ShowConnectionModifiedWarning;
-                        }
-                        this.Invoke(display);
+                        this.Invoke((MethodInvoker)this.ShowConnectionModifiedWarning);
                     }
                 }
             }
@@ -860,8 +846,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <param name="args"></param>
         private void OnConnectionAdded(object sender, FuseConnectionEventArgs args)
         {
-            MethodInvoker add = null;
-
             try
             {
                 // First, wait for the view to finish its initialization
@@ -870,11 +854,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 // Update the UI only if UI has been initialized.
                 if (this.IsHandleCreated)
                 {
-                    if (add == null)
-                    {
-                        add = delegate { this.AddConnection(args); };
-                    }
-                    this.Invoke(add);
+                    this.Invoke((MethodInvoker)delegate { this.AddConnection(args); });
                 }
                 else
                 {
@@ -894,8 +874,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <param name="args"></param>
         private void OnConnectionRemoved(object sender, FuseConnectionEventArgs args)
         {
-            MethodInvoker removeDelegate = null;
-
             try
             {
                 // First, wait for the view to finish its initialization
@@ -903,11 +881,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 // Update the UI only if UI has been initialized.
                 if (this.IsHandleCreated)
                 {
-                    if (removeDelegate == null)
-                    {
-                        removeDelegate = delegate { this.RemoveConnectionFromUI(args.FuseConnection); };
-                    }
-                    this.Invoke(removeDelegate);
+                    this.Invoke((MethodInvoker)delegate { this.RemoveConnectionFromUI(args.FuseConnection); });
                 }
             }
             catch (Exception ex)
@@ -1004,7 +978,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <exception cref="Exception">Unknown exceptions.</exception>
         private void OnDeviceIdentified(object sender, FuseConnectionEventArgs e)
         {
-            MethodInvoker setTypeDesignator = null;
             try
             {              
                 Trace.WriteLine("OnDeviceIdentified event received:" + Thread.CurrentThread.ManagedThreadId + "."); //$NON-NLS-1$
@@ -1016,18 +989,13 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                   && e.FuseConnection.FriendlyName != String.Empty
                   && this.IsHandleCreated)
                 {
-                    if (setTypeDesignator == null)
-                    {
-                        setTypeDesignator = (MethodInvoker)delegate 
-                        {
-                            SetTypeDesignatorInformationToUI(
-                                 e.FuseConnection,
-                                 e.FuseConnection.ProductIdentity);
-                        };
-                    }
-
                     // Invoke the update of the type designator information
-                    this.Invoke(setTypeDesignator);
+                    this.Invoke((MethodInvoker)delegate 
+                    {
+                        SetTypeDesignatorInformationToUI(
+                             e.FuseConnection,
+                             e.FuseConnection.ProductIdentity);
+                    });
                 }
             }
             catch (Exception ex)
@@ -1065,8 +1033,6 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
         /// <param name="e"></param>
         private void OnConnectionOrderChanged(object sender, EventArgs e)
         {
-            MethodInvoker cursorOff = null;
-
             try
             {
                 // First, wait for the view to finish its initialization
@@ -1078,11 +1044,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
 
                     this.Invoke((MethodInvoker)delegate { this.AddExistingConnections(connections); });
 
-                    if (cursorOff == null)
-                    {
-                        cursorOff = delegate { this.Cursor = Cursors.Default; };
-                    }
-                    this.Invoke(cursorOff);
+                    this.Invoke((MethodInvoker)delegate { this.Cursor = Cursors.Default; });
                 }
             }
             catch (Exception ex)
@@ -1405,7 +1367,7 @@ namespace Nokia.CareSuite.ConnectionManager.UserControls
                 // Restore the old name
                 if (cellValue.Length == 0)
                 {
-                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = (string)_currentCellValue;
+                    connectionsDataGrid.Rows[e.RowIndex].Cells[CELL_NAME].Value = _currentCellValue;
                     return;
                 }
 
