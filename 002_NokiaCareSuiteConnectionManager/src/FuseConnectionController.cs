@@ -144,7 +144,7 @@ namespace Nokia.CareSuite.ConnectionManager
                         if (productPresent == EnumDtlProductPresenceState.ProductPresenceStateProductAvailable)
                         {
                             connection.InternalConnection.IsProductConnected = true;
-                            ProductIdentity productIdentity = fuseController.FuseServices.ProductIdentification.ReadProductIdentity(connection.DtlConnectionIdentifier, 0x0001);
+                            ProductIdentity productIdentity = fuseController.FuseServices.ProductIdentification.ReadProductIdentity(connection.DtlConnectionIdentifier, (uint)EnumDtlConnectionIDReadType.ConnectionIDReadTypeDevice);
                             connection.InternalConnection.ProductIdentity = productIdentity.GetIdentityValue(EnumProductIdentification.Dtl_PRODUCT_IDENTIFICATION_KEY_PARAMETER_IMEI);
                             connection.InternalConnection.Id = string.Empty;
                             //If a flashing device is connected to USB adjust id(only for flash adapter flashing)

@@ -53,7 +53,7 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
                 switch (parameter.Limits2.enumType) 
                 { 
                     case EnumType.Array: 
-                        cell.DataModel = (Nokia.CareSuite.WinForms.Controls.DataModel) new Nokia.CareSuite.WinForms.Controls.StringDataModel(parameter.CurrentValue,
+                        cell.DataModel = new Nokia.CareSuite.WinForms.Controls.StringDataModel(parameter.CurrentValue,
                                              new Nokia.CareSuite.WinForms.Controls.Constraint[] { new Nokia.CareSuite.WinForms.Controls.StringSetConstraint(parameter.Limits2.strValues) });
                         break;
                     case EnumType.Integer:
@@ -64,7 +64,7 @@ namespace Nokia.CareSuite.ConnectionManager.Dialogs
                             maxValue = maxValue/2;
                             max = (int)maxValue;
                         }
-                        cell.DataModel = (Nokia.CareSuite.WinForms.Controls.DataModel)new Nokia.CareSuite.WinForms.Controls.Int32DataModel(Int32.Parse(parameter.CurrentValue),
+                        cell.DataModel = new Nokia.CareSuite.WinForms.Controls.Int32DataModel(Int32.Parse(parameter.CurrentValue),
                                              new Nokia.CareSuite.WinForms.Controls.Constraint[] { new Nokia.CareSuite.WinForms.Controls.IntRangeConstraint(parameter.Limits2.minValue, max) });
                         break;
                 }
