@@ -317,7 +317,7 @@ namespace FuseLib
     {
         private readonly int m_Min, m_Max;
         internal LongType(int min, int max) { m_Min = min; m_Max = max; }
-        ushort DCMValidate.GetType() { return 3; }
+        ushort DCMValidate.GetType() { return (ushort)VarEnum.VT_I4; }
         public void GetMinMax(out int min, out int max) { min = m_Min; max = m_Max; }
     }
 
@@ -325,7 +325,7 @@ namespace FuseLib
     {
         private readonly uint m_MaxLength;
         internal StringType(uint maxLength) { m_MaxLength = maxLength; }
-        ushort DCMValidate.GetType() { return 8; }
+        ushort DCMValidate.GetType() { return (ushort)VarEnum.VT_BSTR; }
         public uint GetStringMaxLength() { return m_MaxLength; }
     }
 
@@ -335,7 +335,7 @@ namespace FuseLib
         private IntPtr m_SafeArray;
 
         internal SetType(params string[] values) { m_Values = values; }
-        ushort DCMValidate.GetType() { return 0x2008; }
+        ushort DCMValidate.GetType() { return (ushort)(VarEnum.VT_ARRAY | VarEnum.VT_BSTR); }
 
         /// <summary>
         /// Lays the values out as oleaut32 does: SAFEARRAY { cDims, fFeatures, cbElements, cLocks,

@@ -12,6 +12,7 @@ namespace FuseLib
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Threading;
+    using Nokia.CareSuite.CableMediaProvider.ConnectionManager;
 
     /// <summary>
     /// The Fuse service at a folder: connection management, product presence and identification.
@@ -136,11 +137,11 @@ namespace FuseLib
                 Update(false);
                 if (m_Reserved.Contains(known.FriendlyName))
                 {
-                    throw new COMException("The connection is reserved.", unchecked((int)0x8400F014));
+                    throw new COMException("The connection is reserved.", (int)ConnectionManagerReturnValues.ErrorConnectionReserved);
                 }
                 if (m_InUse.Contains(known.FriendlyName))
                 {
-                    throw new COMException("The connection is in use.", unchecked((int)0x8400F015));
+                    throw new COMException("The connection is in use.", (int)ConnectionManagerReturnValues.ErrorConnectionInUse);
                 }
                 m_Connections.Remove(known);
                 m_Configurations.Remove(known.Guid);
@@ -501,7 +502,7 @@ namespace FuseLib
                     }
                     if (device != null && m_IdentificationEvents.Contains(c.Guid))
                     {
-                        ProductIdentity identity = Identity(device, 9);
+                        ProductIdentity identity = Identity(device, (uint)(EnumDtlConnectionIDReadType.ConnectionIDReadTypeDevice | EnumDtlConnectionIDReadType.ConnectionIDReadTypeFlashAdapter));
                         Post(() => { DtlProductIdentifiedEventHandler handler = ProductIdentified; if (handler != null) handler(c, identity); });
                     }
                 }
